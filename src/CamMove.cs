@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class CamMove : MonoBehaviour
+{
+    public Transform player;
+    public Transform focuspoint;
+    public float smoothTime = 0.3f;
+
+    float ze;
+    public float delay;
+
+    private Vector3 velocity = Vector3.zero;
+
+    private void Awake()
+    {
+        // Starting zoom depth; scrolling adjusts it between -25 and -10.
+        ze = -10;
+     
+    }
+
+    void AnchorRotate()
+    {
+        // Keeps the camera turned with the player, offset by a quarter turn.
+        transform.eulerAngles = new Vector3(0, 0, player.eulerAngles.z + 90);
+    }
+
+    private void FixedUpdate()
+    {
+        AnchorRotate();
+        transform.position = Vector3.SmoothDamp(transform.position, new Vector3(player.position.x, player.position.y, ze), ref velocity, smoothTime);
+
+        // Clamped after use, so one frame may apply an out-of-range depth before it is pulled
+        // back.
+        ze = Mathf.Clamp(ze, -25, -10);
+    }
+
+    private void Update()
+    {
+        if (Input.GetAxis("Mouse ScrollWheel") > 0f) // forward
+        {
+            // Scrolling forward moves toward -10, which zooms in.
+            ze += 1;
+        }
+
+        if (Input.GetAxis("Mouse ScrollWheel") < 0f) // backwards
+        {
+            ze -= 1;
+        }
+    }
+}
