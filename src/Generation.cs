@@ -2,7 +2,6 @@ using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
-using UnityEngine.SocialPlatforms.Impl;
 using UnityEngine.UI;
 
 /// <summary>
@@ -118,6 +117,7 @@ public class Generation : MonoBehaviour
 
     public void Awake()
     {
+        plubo();
     }
 
     public void plubo()

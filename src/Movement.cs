@@ -69,25 +69,25 @@ public class Movement : MonoBehaviour
         rb.AddForce(anchor.right * 10);
 
         rb.AddForce(transform.right * 5);
-        if (Input.GetKey(setty.keybinds[1]))
+        if (Input.GetKey((KeyCode)setty.keybinds[1]))
         {
             // Frost divides the steering force. Below 50 frost the divisor is clamped to 1, and at
             // 500 frost it is 10.
             rb.AddForce(anchor.up * -stat.returnNumber(2) / Mathf.Clamp(transform.GetComponent<Drill>().frostmeter / 50, 1, 100));
         }
 
-        if (Input.GetKey(setty.keybinds[3]))
+        if (Input.GetKey((KeyCode)setty.keybinds[3]))
         {
             rb.AddForce(anchor.up * stat.returnNumber(2) / Mathf.Clamp(transform.GetComponent<Drill>().frostmeter / 50, 1, 100));
         }
         // Sideways steering is available only when stat 8 is above 0.
         if (stat.returnNumber(8) > 0)
         {
-            if (Input.GetKey(setty.keybinds[0]))
+            if (Input.GetKey((KeyCode)setty.keybinds[0]))
             {
                 rb.AddForce(anchor.right * (-stat.returnNumber(2) * 1.5f) / Mathf.Clamp(transform.GetComponent<Drill>().frostmeter / 50, 1, 100));
             }
-            if (Input.GetKey(setty.keybinds[2]))
+            if (Input.GetKey((KeyCode)setty.keybinds[2]))
             {
                 rb.AddForce(anchor.right * (stat.returnNumber(2) / 1.5f) / Mathf.Clamp(transform.GetComponent<Drill>().frostmeter / 50, 1, 100));
             }

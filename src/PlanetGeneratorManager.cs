@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using static UsefulFunctions;
 using TMPro;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.PostProcessing;

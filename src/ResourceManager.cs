@@ -75,7 +75,7 @@ public class ResourceManager : MonoBehaviour
         }
     }
 
-    public void AddValue(int id, float amount, bool collect, bool addtototal)
+    public void AddValue(int id, float amount, bool collect = true, bool addtototal = true)
     {
         // Boosts add on top of 1, so two boosts of 0.5 give 2 and an amount of 10 adds 20.
         float extra = 1;
