@@ -64,7 +64,6 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool kept;
         internal bool prefab;
-        internal bool awakeDone;
         string tagValue = "Untagged";
         public int layer;
         public Transform transform { get; internal set; }
