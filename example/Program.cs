@@ -38,6 +38,10 @@ public static class Program
                 Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
                 Console.WriteLine("error: " + inner.GetType().Name + ": " + inner.Message + (inner is ArgumentException || inner is FormatException ? "" : " " + inner.StackTrace?.Split('\n').FirstOrDefault()?.Trim()));
             }
+            if (Application.quitRequested)
+            {
+                break;
+            }
         }
         PlayerPrefs.Save();
     }

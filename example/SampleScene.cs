@@ -162,6 +162,17 @@ public static class SampleScene
         }
         gen.plaer = pl;
 
+        GameObject bud = SamplePrefabs.Art("buddy", maine.transform);
+        bud.transform.position = new Vector3(3, 45, 0);
+        buddy b = bud.AddComponent<buddy>();
+        b.rb = bud.AddComponent<Rigidbody>();
+        b.rb.drag = 1;
+        SphereCollider bc = bud.AddComponent<SphereCollider>();
+        bc.radius = 0.5f;
+        bc.isTrigger = true;
+        b.anchor = SamplePrefabs.Obj("anchor", bud.transform).transform;
+        b.anim = new GameObject[] { SamplePrefabs.Art("idle", bud.transform), SamplePrefabs.Art("munch", bud.transform, false) };
+
         Settings(settings, maine, dier);
         disssabkle f2 = SamplePrefabs.Obj("uitoggle", null).AddComponent<disssabkle>();
         f2.UI = new GameObject[] { hud };

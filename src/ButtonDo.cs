@@ -14,12 +14,12 @@ public class ButtonDo : MonoBehaviour
     public bool trans;
     public void Click()
     {
-        PlayerPrefs.SetFloat("INTROISDONE", 1);
         if (save)
         {
             // Runs before the load, so the new scene starts from empty PlayerPrefs.
             PlayerPrefs.DeleteAll();
         }
+        PlayerPrefs.SetFloat("INTROISDONE", 1);
         if (!trans)
         {
             SceneManager.LoadScene(scene);

@@ -103,10 +103,11 @@ public class CraftingThing : MonoBehaviour
         // Requires at least one full batch of each input; the queued amount comes from the slider.
         if (CheckIfCraft(1))
         {
-            craft.currentamount[thiscraft.id] += (GenerateMax((int)uiC.craftper));
+            float batches = GenerateMax((int)uiC.craftper);
+            craft.currentamount[thiscraft.id] += batches;
             for (int i = 0; i < thiscraft.resourcesneed.Length; i++)
             {
-                res.resourceamount[res.returnID(thiscraft.resourcesneed[i])] -= GenerateMax((int)uiC.craftper) * thiscraft.resourcesneedF[i];
+                res.resourceamount[res.returnID(thiscraft.resourcesneed[i])] -= batches * thiscraft.resourcesneedF[i];
                 // Stock is clamped at zero after deduction.
                 if (res.resourceamount[res.returnID(thiscraft.resourcesneed[i])] < 0f) { res.resourceamount[res.returnID(thiscraft.resourcesneed[i])] = 0; }
             }

@@ -152,7 +152,7 @@ public class Drill : MonoBehaviour
         boostID = man.boostID;
         boostmultiplier = man.boostmultiplier;
         completed = man.completed;
-        frost = man.frost;
+        frost = Gen.frost;
         proteccurrent = stat.returnNumber(17);
         explosioncurrent = stat.returnNumber(12);
         ProtectionS.maxValue = stat.returnNumber(17);

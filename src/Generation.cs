@@ -328,8 +328,8 @@ public class Generation : MonoBehaviour
         #endregion
     }
     /// <summary>
-    /// Saves the prestige count under a key built from the planet ID and raises the manager's
-    /// count; plubo must run again to use it.
+    /// Saves the prestige count under a key built from the planet ID, raises the manager's count
+    /// and generates the next planet at it.
     /// </summary>
     public void Prestige()
     {
@@ -341,6 +341,7 @@ public class Generation : MonoBehaviour
         Time.timeScale = 1;
         prestigemenu.SetActive(false);
         planetGM.actualprestige = planetGM.actualprestige + 1;
+        plubo();
     }
 
 
@@ -506,7 +507,7 @@ public class Generation : MonoBehaviour
             {
                 // A block is placed only where the noise times cavefreg is at least 1; other spots
                 // are left empty as caves.
-                if (Mathf.PerlinNoise(pos.x + 0.001f*caveScale + 0.001f + seed, pos.y + 0.001f*caveScale + 0.001f + seed)* cavefreg >=1)
+                if (Mathf.PerlinNoise(pos.x + 0.001f*cavescale + 0.001f + seed, pos.y + 0.001f*cavescale + 0.001f + seed)* cavefreg >=1)
                 {
                     g = Instantiate(block,pos,rot);
                 }
@@ -548,7 +549,7 @@ public class Generation : MonoBehaviour
                 // 40, multiplier 2 gives 22.
                 blk.health = ((radius - 1 - size) * -healthmultiplier[color]);
                 // Mastery durable is a percentage cut, e.g. 10 takes 22 down to 19.8.
-                blk.health -= blk.health / 100 * bannana.durable[color];
+                blk.health -= blk.health / 100 * bannana.durable[resourcesreal[color]];
                 if (healthboostC)
                 {
                     blk.health *= healthboostM;
@@ -557,11 +558,11 @@ public class Generation : MonoBehaviour
                 if (prestige > 1)
                 {
                     blk.health *= boost;
-                    blk.amount = 1+((oremultiplier * -(radius - 1 - size))*(1+bannana.doubledrop[color]/100))*boost;
+                    blk.amount = 1+((oremultiplier * -(radius - 1 - size))*(1+bannana.doubledrop[resourcesreal[color]]/100))*boost;
                 }
                 else
                 {
-                    blk.amount = 1+((oremultiplier * -(radius - 1 - size)) * (1 + bannana.doubledrop[color] / 100));
+                    blk.amount = 1+((oremultiplier * -(radius - 1 - size)) * (1 + bannana.doubledrop[resourcesreal[color]] / 100));
                 }
                 blk.maxhealth = blk.health;
 
@@ -578,7 +579,7 @@ public class Generation : MonoBehaviour
                             blk.type = resourcesreal[color + 1];
                             g.GetComponent<SpriteRenderer>().color = colore[color + 1];
                             blk.health = ((radius - 1 - size) * -healthmultiplier[color + 1]);
-                            blk.health -= (blk.health / 100)*bannana.durable[color+1];
+                            blk.health -= (blk.health / 100)*bannana.durable[resourcesreal[color+1]];
                             gee = 1;
 
                         }
@@ -587,7 +588,7 @@ public class Generation : MonoBehaviour
                             blk.type = resourcesreal[color];
                             g.GetComponent<SpriteRenderer>().color = colore[color];
                             blk.health = ((radius - 1 - size) * -healthmultiplier[color]);
-                            blk.health -= (blk.health / 100) * bannana.durable[color];
+                            blk.health -= (blk.health / 100) * bannana.durable[resourcesreal[color]];
                         }
                     }
                     else

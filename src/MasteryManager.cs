@@ -74,11 +74,11 @@ public class MasteryManager : MonoBehaviour
                         if (currentlevel[i] != levels.Length - 1)
                         {
                             // This can raise several levels in a single check when the total
-                            // already covers more than one threshold.
+                            // already covers more than one threshold, up to the cap of 29.
                             for (int j = 0; j < levels.Length; j++)
                             {
 
-                                if (rsm.resourcetotal[i] >= levels[currentlevel[i]] * rsm.masteryTimes[i] && currentlevel[i] != levels.Length && !stop)
+                                if (rsm.resourcetotal[i] >= levels[currentlevel[i]] * rsm.masteryTimes[i] && currentlevel[i] < 29 && !stop)
                                 {
                                     currentlevel[i]++;
                                     // The level's drop bonus is scaled by this resource's

@@ -87,7 +87,7 @@ public class SmallGuy : MonoBehaviour
                 {
                     if(stat.returnNumber(52) == 1)
                     {
-                        GameObject derp = Instantiate(splosion, hit.transform.position, hit.transform.rotation);
+                        GameObject derp = Instantiate(splosion, transform.position, transform.rotation);
                         float size = stat.returnNumber(53);
                         explosion explo = derp.GetComponent<explosion>();
                         explo.size = size;

@@ -93,7 +93,7 @@ public class explosion : MonoBehaviour
                              laser.material = ltiti;
                              laser.startWidth = 0.1f;
                              laser.endWidth = 0;
-                             Destroy(laser, 0.5f);
+                             Destroy(laser.gameObject, 0.5f);
                          
                              float satus = damage;
                          

@@ -1,0 +1,287 @@
+// Tests of a run on a planet (J5-J9): generation, drilling, the core and prestige, abilities,
+// hazards, and the damage, fuel and payout rules they rest on.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+    static void ToPlanet(string planet, float prestige = 0, string challenge = null)
+    {
+        Play.Start();
+        if (prestige > 0)
+        {
+            PlayerPrefs.SetFloat(planet + "prestige", prestige);
+        }
+        Play.Do("frames 2", "button play ButtonDo.Click", "frames 2");
+        Play.Find<Stats>().stat[7] = 5;
+        Play.Find<ResourceManager>().coins = 1e9f;
+        Play.Do("frames 2", "click " + planet, "frames 3", "button buy TravelUI.BuyOrTravel", "frames 2", "click " + planet, "frames 3");
+        if (challenge != null)
+        {
+            Play.Do("toggle " + challenge + " on", "frames 1");
+        }
+        Play.Do("button buy TravelUI.BuyOrTravel", "frames 80");
+    }
+
+    static blockdata[] Blocks() => GameObject.FindGameObjectsWithTag("block").Select(b => b.GetComponent<blockdata>()).ToArray();
+
+    static blockdata Core() => Blocks().FirstOrDefault(b => b.name == "core");
+
+    static bool FramesUntil(Func<bool> done, int max)
+    {
+        for (int i = 0; i < max && !done(); i++)
+        {
+            Play.Frames(1);
+        }
+        return done();
+    }
+
+    static string Errors(Action a)
+    {
+        TextWriter err = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetError(log);
+        try
+        {
+            a();
+        }
+        finally
+        {
+            Console.SetError(err);
+        }
+        return string.Join("\n", log.ToString().Split('\n').Where(l => l.Contains("Exception")));
+    }
+
+    [Fact]
+    public void J5_GenerationBuildsCoreRingsOresAndPlayerAbove()
+    {
+        Play.ToRun();
+        Play.Frames(40);
+        Generation g = Play.Find<Generation>();
+        blockdata core = Core();
+        Assert.Equal(Vector3.zero, core.transform.position);
+        Assert.Equal((20 + 3) * 4 * 5f, core.maxhealth);
+        blockdata[] blocks = Blocks().Where(b => b.name == "block").ToArray();
+        Assert.InRange(blocks.Length, 22 * 60 - 100, 22 * 60);
+        blockdata outer = blocks.OrderByDescending(b => b.transform.position.magnitude).First();
+        blockdata inner = blocks.OrderBy(b => b.transform.position.magnitude).First();
+        Assert.Equal(0, outer.type);
+        Assert.Equal(2, inner.type);
+        Assert.True(inner.maxhealth > outer.maxhealth && inner.amount > outer.amount);
+        Assert.True(blocks.Where(b => b.transform.position.magnitude > 14 && b.transform.position.magnitude < 17).Select(b => b.type).Distinct().Count() == 2);
+        Assert.InRange(blocks.Max(b => b.transform.position.magnitude), 20, 23.01f);
+        Assert.True(GameObject.FindGameObjectWithTag("Player").transform.position.y > 0);
+        Assert.Equal("Terra[1]", g.nameT.text);
+    }
+
+    [Fact]
+    public void J5_GlacierHasCavesBlackholeSpinsAndShinyBlocks()
+    {
+        ToPlanet("Glacier");
+        Play.Frames(40);
+        Assert.InRange(Blocks().Count(b => b.name == "block"), 200, 33 * 80 * 3 / 4);
+        ToPlanet("Blackhole");
+        Play.Frames(10);
+        Assert.NotEqual(0f, Play.Find<Generation>().transform.eulerAngles.z);
+        Stats st = Play.Find<Stats>();
+        st.stat[57] = 1;
+        st.stat[58] = 5;
+        st.stat[59] = 100;
+        Play.Do("press L", "frames 3");
+        blockdata shiny = Blocks().First(b => b.name == "block");
+        Assert.Equal("sparkle", shiny.transform.GetChild(0).name.Replace("(Clone)", ""));
+        Assert.True(shiny.maxhealth >= 5000);
+    }
+
+    [Fact]
+    public void J6_DrillingPaysOresAndEndsOnEmptyFuelWithSummary()
+    {
+        Play.ToRun();
+        Play.Find<buddy>().gameObject.SetActive(false);
+        Play.Do("mouse 960 300");
+        Drill d = Play.Find<Drill>();
+        GameObject death = d.deathScreen;
+        ResourceManager res = Play.Find<ResourceManager>();
+        Assert.True(FramesUntil(() => death.activeSelf, 3000));
+        Assert.Null(Play.Find<Drill>());
+        Assert.True(res.resourceamount[0] > 0 && res.coins > 0);
+        Transform list = death.transform.Cast<Transform>().First(t => t.name == "collected");
+        Assert.True(list.childCount >= 1);
+        Play.Frames(200);
+        Assert.DoesNotContain(res.lastcollect, c => c != null);
+        res.AddValue(1, 2);
+        res.AddValue(1, 3);
+        Assert.Equal(5f, res.lastcollect.Single(c => c != null).added);
+    }
+
+    [Fact]
+    public void J7_CoreBreakOpensPrestigeAndPrestigeBuildsHigherPlanet()
+    {
+        Play.ToRun();
+        Stats st = Play.Find<Stats>();
+        st.stat[0] = 200;
+        st.stat[4] = 1e6f;
+        st.stat[8] = 1;
+        Play.Do("mouse 960 300");
+        blockdata core = Core();
+        Drill d = Play.Find<Drill>();
+        Assert.True(FramesUntil(() => core == null || core.health < core.maxhealth, 3000));
+        Assert.True(FramesUntil(() => core == null, 6000));
+        Assert.True(d.presScreen.activeSelf);
+        Assert.Equal(0.2f, Time.timeScale);
+        Play.Do("button generator Generation.Prestige", "frames 5");
+        Assert.Equal(1f, Play.Find<ResourceManager>().cores);
+        Assert.Equal(2f, PlayerPrefs.GetFloat("Terraprestige"));
+        Assert.Equal(2f, Play.Find<Generation>().prestige);
+        Assert.Equal(460f * 8, Core().maxhealth);
+        Assert.False(d.presScreen.activeSelf);
+    }
+
+    [Fact]
+    public void J7_BlackholeCoreGrowsIntoCredits()
+    {
+        ToPlanet("Blackhole");
+        blockdata core = Core();
+        core.health = -2;
+        Play.Frames(300);
+        Assert.True(core.transform.localScale.x > 1);
+        Assert.True(GameObject.FindGameObjectWithTag("creddies").transform.GetChild(0).gameObject.activeSelf);
+        Assert.Contains("beat the game", Steamworks.SteamUserStats.Unlocked);
+    }
+
+    [Fact]
+    public void J8_GrenadeBundleWithShrapnelBeams()
+    {
+        Play.ToRun();
+        Stats st = Play.Find<Stats>();
+        st.stat[12] = 6;
+        st.stat[13] = 1000;
+        st.stat[14] = 2;
+        st.stat[68] = 8;
+        st.stat[76] = 1;
+        st.stat[84] = 3;
+        Play.Do("press L", "mouse 960 300", "frames 150");
+        Drill d = Play.Find<Drill>();
+        Assert.Equal("(2) 6", d.grenadeT.text);
+        int before = Blocks().Length;
+        Play.Do("press Space", "frames 60", "press Space", "frames 100");
+        Assert.Equal(0f, d.explosioncurrent);
+        Assert.True(Blocks().Length < before);
+        Assert.DoesNotContain(d.spawnables.Cast<Transform>(), t => t.name.StartsWith("shrapnel"));
+    }
+
+    [Fact]
+    public void MicroDrillWithoutFuelExplodesWhereItIs()
+    {
+        Play.ToRun();
+        Play.Frames(40);
+        Drill d = Play.Find<Drill>();
+        d.stat.stat[51] = 100;
+        d.stat.stat[52] = 1;
+        d.stat.stat[53] = 1;
+        blockdata deep = Blocks().First(b => b.name == "block" && b.transform.position.magnitude < 1.6f);
+        d.DestroyBlock(deep, deep.transform);
+        Play.Frames(1);
+        SmallGuy guy = Play.Find<SmallGuy>();
+        Assert.NotNull(guy);
+        Assert.Equal("", Errors(() => Play.Frames(60)));
+        Assert.True(guy == null);
+    }
+
+    [Fact]
+    public void J8_BuddyDigsTowardTheCore()
+    {
+        Play.ToRun();
+        buddy b = Play.Find<buddy>();
+        Assert.Same(Play.Find<Drill>(), b.drl);
+        Play.Frames(600);
+        Assert.True(b.transform.position.magnitude < 20);
+    }
+
+    [Fact]
+    public void J9_WavesRadiationAndMeteors()
+    {
+        ToPlanet("Cinder");
+        Generation g = Play.Find<Generation>();
+        Play.Frames(520);
+        Assert.True(Play.Find<Enemies>() != null);
+        Assert.StartsWith("0:1", g.waveT.text);
+        Assert.True(g.crom.intensity.value > 0.9f);
+        ToPlanet("Rubble");
+        Play.Frames(400);
+        Assert.Contains(Blocks(), b => b.name == "meteorite" && b.type == 28 && b.transform.parent.name == "spawnables");
+    }
+
+    [Fact]
+    public void J9_FrostSlowsAndScalesFuelLossOnGlacierOnlyWithTheChallenge()
+    {
+        ToPlanet("Glacier", 2, "challenge2");
+        Drill d = Play.Find<Drill>();
+        Play.Frames(100);
+        Assert.True(d.frost && d.frostmeter > 1 && d.snow.activeSelf);
+        ToPlanet("Glacier");
+        d = Play.Find<Drill>();
+        float fuel = d.fuelcurrent;
+        Play.Frames(100);
+        Assert.False(d.frost);
+        Assert.Equal(0f, d.frostmeter);
+        Assert.True(d.fuelcurrent < fuel);
+    }
+
+    [Fact]
+    public void ReturnDamageAddsCriticalAndDepth()
+    {
+        Play.ToRun();
+        Drill d = Play.Find<Drill>();
+        Stats st = d.stat;
+        st.stat[0] = 10;
+        st.stat[5] = 2;
+        d.damageC = 1.2f;
+        Assert.Equal((10 + 2 + 1 + 1) * 1.2f, d.returnDamage(false), 3);
+        Assert.Equal((10 + 2 + 1 + 1) * 1.2f + 2, d.returnDamage(true), 3);
+        st.stat[61] = 1;
+        st.stat[63] = 10;
+        d.maxdistance = 5;
+        Assert.Equal(((10 + 2 + 1 + 1) * 1.2f + 2) * 1.5f, d.returnDamage(true), 3);
+    }
+
+    [Fact]
+    public void FuelIsCappedAndBrokenBlocksPay()
+    {
+        Play.ToRun();
+        Drill d = Play.Find<Drill>();
+        ResourceManager res = d.res;
+        d.stat.stat[9] = 1;
+        d.stat.stat[10] = 2;
+        d.fuelcurrent = 1e6f;
+        Play.Frames(1);
+        Assert.Equal(100f, d.fuelcurrent, 0);
+        blockdata b = Blocks().First(x => x.name == "block" && x.type == 0);
+        float coins = res.coins, ore = res.resourceamount[0], fuel = d.fuelcurrent;
+        d.DestroyBlock(b, b.transform);
+        Assert.Equal(res.price[0] * b.amount * 2, res.coins - coins, 3);
+        Assert.Equal(b.amount, res.resourceamount[0] - ore, 3);
+        Assert.Equal(fuel + b.maxhealth, d.fuelcurrent, 3);
+        Assert.Equal(b.amount, d.collecte[0], 3);
+        blockdata core = Core();
+        d.DestroyBlock(core, core.transform);
+        Play.Frames(1);
+        Assert.NotNull(Core());
+    }
+
+    [Fact]
+    public void ChallengesToughenBlocksAndBoostTheDrill()
+    {
+        ToPlanet("Terra", 2);
+        float plain = Blocks().Where(b => b.name == "block").Min(b => b.maxhealth);
+        float plainCore = Core().maxhealth;
+        ToPlanet("Terra", 2, "challenge1");
+        Assert.Equal(plain * 3, Blocks().Where(b => b.name == "block").Min(b => b.maxhealth), 2);
+        Assert.Equal(plainCore * 3, Core().maxhealth, 2);
+        ToPlanet("Terra", 2, "challenge2");
+        Assert.Equal(1.5f, Play.Find<Drill>().damageC);
+    }
+}
