@@ -9,8 +9,7 @@ public static class SampleScene
 {
     public static void Build()
     {
-        GameObject settingsG = SamplePrefabs.Obj("settings", null);
-        SettingsManager settings = settingsG.AddComponent<SettingsManager>();
+        SettingsManager settings = IntroScene.Settings(SamplePrefabs.Obj("intro", null, false), null);
         GameObject cam = SamplePrefabs.Obj("Main Camera", null);
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(0, 40, -10);
@@ -192,48 +191,11 @@ public static class SampleScene
 
     static void Settings(SettingsManager s, GameObject maine, Transform dier)
     {
-        Transform t = s.transform;
-        s.menu = SamplePrefabs.Obj("pausemenu", t, false);
-        s.settingse = SamplePrefabs.Obj("settingspanel", s.menu.transform, false);
-        s.deleteasva = SamplePrefabs.Obj("deletesave", s.menu.transform, false);
         Text("paused", s.menu.transform, true).text = "PAUSED";
         SamplePrefabs.Obj("opensettings", s.menu.transform).AddComponent<ButtonDo>().on = new GameObject[] { s.settingse };
         SamplePrefabs.Obj("opendelete", s.menu.transform).AddComponent<ButtonDo>().on = new GameObject[] { s.deleteasva };
-        Transform p = s.settingse.transform;
-        s.SFXS = Bar("sfx", p, 1, true);
-        s.MUSICS = Bar("music", p, 1, true);
-        s.FrameRateS = Bar("framerate", p, 240, true);
-        s.FrameRateS.minValue = 30;
-        s.camshakeS = Bar("camshake", p, 2, true);
-        s.framerateT = Text("fps", p, true);
-        s.particalsT = SamplePrefabs.Obj("particles", p).AddComponent<Toggle>();
-        s.vsyncT = SamplePrefabs.Obj("vsync", p).AddComponent<Toggle>();
-        s.RES = SamplePrefabs.Obj("resolution", p).AddComponent<TMP_Dropdown>();
-        s.RESOPTIONS = Styles("style", p);
-        Transform e = SamplePrefabs.Obj("endsettings", t, false).transform;
-        s.SFXE = Bar("sfxend", e, 1, true);
-        s.MUSICE = Bar("musicend", e, 1, true);
-        s.RESE = SamplePrefabs.Obj("resolutionend", e).AddComponent<TMP_Dropdown>();
-        s.RESOPTIONSE = Styles("styleend", e);
-        s.introG = SamplePrefabs.Obj("intro", t, false);
         s.mainG = maine;
         s.dier = dier;
-        s.resoptions = new Vector2[] { new Vector2(1920, 1080), new Vector2(1600, 900), new Vector2(1280, 720) };
-        s.keybinds = new int[] { (int)KeyCode.A, (int)KeyCode.W, (int)KeyCode.D, (int)KeyCode.S, (int)KeyCode.Q, (int)KeyCode.Space, (int)KeyCode.E, (int)KeyCode.R, (int)KeyCode.T, (int)KeyCode.Escape };
-        s.keybindsS = new string[] { "A", "W", "D", "S", "Q", "Space", "E", "R", "T", "Escape" };
-        Ui.Fill(s);
-    }
-
-    static GameObject[] Styles(string name, Transform parent)
-    {
-        string[] kinds = { "fullscreen", "windowed", "borderless" };
-        GameObject[] r = new GameObject[3];
-        for (int i = 0; i < 3; i++)
-        {
-            r[i] = SamplePrefabs.Obj(name + kinds[i], parent);
-            SamplePrefabs.Obj("check", SamplePrefabs.Obj("box", r[i].transform).transform, false);
-        }
-        return r;
     }
 
     static Slider Bar(string name, Transform parent, float max, bool active)

@@ -176,7 +176,6 @@ namespace UnityEngine
     {
         [SerializeField] bool m_Enabled = true;
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-        public bool isActiveAndEnabled => m_Enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

@@ -54,7 +54,6 @@ namespace UnityEngine
         public float mass = 1f;
         public float drag;
         public Vector3 velocity;
-        public bool isKinematic;
         public bool useGravity = true;
         internal Vector3 force;
         public void AddForce(Vector3 f) { force += f; }
@@ -159,12 +158,9 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (!rb.isKinematic)
-                {
-                    rb.velocity += rb.force / rb.mass * dt;
-                    rb.velocity *= Mathf.Clamp01(1f - rb.drag * dt);
-                    rb.transform.position += rb.velocity * dt;
-                }
+                rb.velocity += rb.force / rb.mass * dt;
+                rb.velocity *= Mathf.Clamp01(1f - rb.drag * dt);
+                rb.transform.position += rb.velocity * dt;
                 rb.force = Vector3.zero;
             }
             Triggers();

@@ -9,17 +9,13 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime = Engine.Step;
-        public static float unscaledDeltaTime = Engine.Step;
         public static float timeScale = 1f;
         public static float time;
-        public static int frameCount;
         internal static void Reset()
         {
             deltaTime = Engine.Step;
-            unscaledDeltaTime = Engine.Step;
             timeScale = 1f;
             time = 0;
-            frameCount = 0;
         }
     }
 

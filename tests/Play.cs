@@ -1,5 +1,7 @@
 // Test helper: starts the game through the host's scene builders and plays host commands.
 using System;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -42,5 +44,21 @@ static class Play
     {
         ToMap();
         Do("click " + planet, "frames 3", "button buy TravelUI.BuyOrTravel", "frames 80");
+    }
+
+    public static string Errors(Action a)
+    {
+        TextWriter err = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetError(log);
+        try
+        {
+            a();
+        }
+        finally
+        {
+            Console.SetError(err);
+        }
+        return string.Join("\n", log.ToString().Split('\n').Where(l => l.Contains("Exception")));
     }
 }

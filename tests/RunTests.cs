@@ -1,7 +1,6 @@
 // Tests of a run on a planet (J5-J9): generation, drilling, the core and prestige, abilities,
 // hazards, and the damage, fuel and payout rules they rest on.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -37,22 +36,6 @@ public class RunTests
             Play.Frames(1);
         }
         return done();
-    }
-
-    static string Errors(Action a)
-    {
-        TextWriter err = Console.Error;
-        StringWriter log = new StringWriter();
-        Console.SetError(log);
-        try
-        {
-            a();
-        }
-        finally
-        {
-            Console.SetError(err);
-        }
-        return string.Join("\n", log.ToString().Split('\n').Where(l => l.Contains("Exception")));
     }
 
     [Fact]
@@ -187,7 +170,7 @@ public class RunTests
         Play.Frames(1);
         SmallGuy guy = Play.Find<SmallGuy>();
         Assert.NotNull(guy);
-        Assert.Equal("", Errors(() => Play.Frames(60)));
+        Assert.Equal("", Play.Errors(() => Play.Frames(60)));
         Assert.True(guy == null);
     }
 
