@@ -9,12 +9,7 @@ public static class SamplePrefabs
 
     public static GameObject Obj(string name, Transform parent, bool active = true)
     {
-        GameObject g = new GameObject(name);
-        if (parent != null)
-        {
-            g.transform.SetParent(parent);
-            g.transform.localPosition = Vector3.zero;
-        }
+        GameObject g = Managers.Go(name, parent);
         g.SetActive(active);
         return g;
     }

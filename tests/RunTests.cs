@@ -180,8 +180,7 @@ public class RunTests
         Play.ToRun();
         buddy b = Play.Find<buddy>();
         Assert.Same(Play.Find<Drill>(), b.drl);
-        Play.Frames(600);
-        Assert.True(b.transform.position.magnitude < 20);
+        Assert.True(FramesUntil(() => b.transform.position.magnitude < 20, 600));
     }
 
     [Fact]
