@@ -8,12 +8,7 @@ public static class IntroScene
 {
     public static void Build()
     {
-        GameObject cam = Managers.Go("Main Camera", null, "MainCamera");
-        cam.transform.position = new Vector3(0, 0, -10);
-        Camera camera = cam.AddComponent<Camera>();
-        camera.orthographic = true;
-        camera.orthographicSize = 30;
-        camera.backgroundColor = new Color32(10, 10, 30, 255);
+        Camera camera = Managers.Cam(new Vector3(0, 0, -10), 30, new Color32(10, 10, 30, 255));
         Managers.Go("EventSystem").AddComponent<EventSystem>();
 
         GameObject introG = Managers.Go("intro");

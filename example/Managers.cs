@@ -47,6 +47,16 @@ public static class Managers
         }
     }
 
+    public static Camera Cam(Vector3 position, float size, Color32 sky)
+    {
+        Camera camera = Add<Camera>("Main Camera", null, "MainCamera");
+        camera.transform.position = position;
+        camera.orthographic = true;
+        camera.orthographicSize = size;
+        camera.backgroundColor = sky;
+        return camera;
+    }
+
     public static Sprite[] Sprites(params string[] names)
     {
         return names.Select(n => new Sprite(n)).ToArray();

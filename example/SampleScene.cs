@@ -10,12 +10,8 @@ public static class SampleScene
     public static void Build()
     {
         SettingsManager settings = IntroScene.Settings(SamplePrefabs.Obj("intro", null, false), null);
-        GameObject cam = SamplePrefabs.Obj("Main Camera", null);
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 40, -10);
-        Camera camera = cam.AddComponent<Camera>();
-        camera.orthographic = true;
-        camera.orthographicSize = 20;
+        Camera camera = Managers.Cam(new Vector3(0, 40, -10), 20, new Color32(0, 0, 0, 255));
+        GameObject cam = camera.gameObject;
         cam.AddComponent<CamMove>();
         SamplePrefabs.Obj("EventSystem", null).AddComponent<EventSystem>();
 

@@ -66,12 +66,8 @@ public static class SolarSystemScene
     public static void Build()
     {
         Managers.Ensure();
-        GameObject cam = Managers.Go("Main Camera", null, "MainCamera");
-        cam.transform.position = new Vector3(0, 0, -10);
-        Camera camera = cam.AddComponent<Camera>();
-        camera.orthographic = true;
-        camera.orthographicSize = 20;
-        camera.backgroundColor = new Color32(5, 5, 15, 255);
+        Camera camera = Managers.Cam(new Vector3(0, 0, -10), 20, new Color32(5, 5, 15, 255));
+        GameObject cam = camera.gameObject;
         cam.AddComponent<SolarSystemCamController>().zoomspeed = 10;
         cam.AddComponent<recenter>();
         SolarSystemGizmo gizmo = Managers.Add<SolarSystemGizmo>("gizmo", cam.transform, "planetgengiz");
