@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,7 +21,7 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            string[] a = Words(line);
             if (a.Length == 0)
             {
                 continue;
@@ -121,6 +122,12 @@ public static class Program
                     if (!r.activeInHierarchy)
                     {
                         Console.WriteLine(r.name + ": inactive");
+                        continue;
+                    }
+                    Sprite sprite = a.Length == 1 ? null : r.GetComponent<SpriteRenderer>()?.sprite ?? r.GetComponent<Image>()?.sprite;
+                    if (sprite != null)
+                    {
+                        Console.WriteLine(r.name + ": sprite " + sprite.name);
                     }
                     Show(r, r.name);
                 }
@@ -132,6 +139,11 @@ public static class Program
                 Console.WriteLine("error: unknown command " + a[0]);
                 break;
         }
+    }
+
+    public static string[] Words(string line)
+    {
+        return Regex.Matches(line, "\"[^\"]*\"|\\S+").Select(w => w.Value.Trim('"')).ToArray();
     }
 
     static KeyCode Key(string name)

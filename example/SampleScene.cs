@@ -64,10 +64,9 @@ public static class SampleScene
         pl.AddComponent<LineRenderer>();
         Drill d = pl.AddComponent<Drill>();
         Movement m = pl.AddComponent<Movement>();
-        SamplePrefabs.Obj("camtarget", pl.transform);
+        d.anchor = SamplePrefabs.Obj("anchor", pl.transform).transform;
         d.rotat = SamplePrefabs.Obj("tip", pl.transform).transform;
         d.rotat.localPosition = new Vector3(0.5f, 0, 0);
-        d.anchor = SamplePrefabs.Obj("anchor", pl.transform).transform;
         GameObject body = SamplePrefabs.Art("drillsprite", pl.transform);
         d.drillsprite = body.GetComponent<SpriteRenderer>();
         d.drillS = d.drillsprite;
@@ -136,6 +135,10 @@ public static class SampleScene
         d.corefuelT = Text("corefuel", d.coreG.transform, true);
         d.coresiphonT = Text("coresiphon", d.coreG.transform, true);
         d.petsUIspawn = SamplePrefabs.Obj("petsui", h).transform;
+        for (int i = 0; i < Object.FindObjectOfType<PetManager>().pets.Length; i++)
+        {
+            Ui.Fill(SamplePrefabs.Obj("pet" + i, d.petsUIspawn).AddComponent<PetUISmall>()).ver = i;
+        }
 
         Text("youdied", death.transform, true).text = "OUT OF FUEL";
         Transform list = SamplePrefabs.Obj("collected", death.transform).transform;
@@ -147,7 +150,6 @@ public static class SampleScene
         d.coll2 = coll;
         Button("back", death.transform, "SolarSystem");
         Text("coredestroyed", pres.transform, true).text = "CORE DESTROYED";
-        Button("leave", pres.transform, "SolarSystem");
 
         int n = pl.transform.childCount;
         Ui.Fill(d);

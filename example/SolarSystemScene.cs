@@ -13,10 +13,17 @@ public static class SolarSystemScene
         public int size, amount, deepness;
         public float strength, scale, ore, fuel, level, sell, radius, angle, speed, spin;
         public int[] changes, real;
+        public string[] challenges;
         public Color32[] colors;
         public float[] health;
         public Color32 sky;
         public bool bought, frost, radiation, enemies, meteors, wave, cave, blackhole;
+    }
+
+    class Rule
+    {
+        public string id, name, desc, boost;
+        public float multiplier;
     }
 
     class Panel
@@ -29,14 +36,25 @@ public static class SolarSystemScene
         public TravelUI trav;
     }
 
-    static readonly Spec terra = new Spec { id = "Terra", desc = "home: soft rock, coal and copper", size = 20, amount = 60, deepness = 3, strength = 3, scale = 10, ore = 0.1f, fuel = 1, level = 0, sell = 0, radius = 7, angle = 0, speed = 60, changes = new[] { 21, 14, 7 }, real = new[] { 0, 1, 2 }, colors = new Color32[] { new Color32(90, 160, 80, 255), new Color32(120, 90, 60, 255), new Color32(170, 100, 60, 255) }, health = new[] { 1f, 2f, 4f }, sky = new Color32(20, 30, 60, 255), bought = true };
+    static readonly Rule[] rules =
+    {
+        new Rule { id = "blockhealth", name = "tough blocks", desc = "blocks have 3x health", multiplier = 3, boost = "block drops" },
+        new Rule { id = "frozen", name = "frozen", desc = "the drill freezes over", multiplier = 1, boost = "drill damage" },
+        new Rule { id = "fueltake", name = "fuel leak", desc = "fuel drains twice as fast", multiplier = 1, boost = "drill fuel" },
+        new Rule { id = "fueldivision", name = "small tank", desc = "the fuel tank holds half as much", multiplier = 1, boost = "drill fuel" },
+        new Rule { id = "hitcount", name = "few hits", desc = "the run ends after 300 hits", multiplier = 300, boost = "drill damage" },
+        new Rule { id = "timelimit", name = "against the clock", desc = "the run ends after 60 seconds", multiplier = 60, boost = "block drops" },
+        new Rule { id = "fueldamagepercent", name = "brittle tank", desc = "every hit costs 5% of the fuel", multiplier = 5, boost = "drill fuel" },
+    };
+
+    static readonly Spec terra = new Spec { id = "Terra", desc = "home: soft rock, coal and copper", size = 20, amount = 60, deepness = 3, strength = 3, scale = 10, ore = 0.1f, fuel = 1, level = 0, sell = 0, radius = 7, angle = 0, speed = 60, changes = new[] { 21, 14, 7 }, real = new[] { 0, 1, 2 }, colors = new Color32[] { new Color32(90, 160, 80, 255), new Color32(120, 90, 60, 255), new Color32(170, 100, 60, 255) }, health = new[] { 1f, 2f, 4f }, sky = new Color32(20, 30, 60, 255), bought = true, challenges = new[] { "blockhealth", "frozen", "fueltake" } };
     static readonly Spec[] planets =
     {
         terra,
-        new Spec { id = "Rubble", desc = "iron, tin and quartz under falling rocks", size = 24, amount = 70, deepness = 3, strength = 5, scale = 8, ore = 0.15f, fuel = 1.5f, level = 1, sell = 100, radius = 11, angle = 90, speed = 40, changes = new[] { 25, 16, 8 }, real = new[] { 3, 4, 7 }, colors = new Color32[] { new Color32(140, 130, 120, 255), new Color32(160, 160, 170, 255), new Color32(220, 220, 240, 255) }, health = new[] { 3f, 5f, 8f }, sky = new Color32(40, 30, 30, 255), meteors = true },
-        new Spec { id = "Cinder", desc = "magma, gold and rubies; radiation and raiders", size = 26, amount = 70, deepness = 3, strength = 4, scale = 12, ore = 0.2f, fuel = 2, level = 2, sell = 2000, radius = 15, angle = 180, speed = 30, changes = new[] { 27, 18, 9 }, real = new[] { 18, 6, 8 }, colors = new Color32[] { new Color32(200, 80, 30, 255), new Color32(230, 190, 40, 255), new Color32(200, 30, 60, 255) }, health = new[] { 8f, 12f, 18f }, sky = new Color32(60, 20, 10, 255), radiation = true, enemies = true, wave = true },
-        new Spec { id = "Glacier", desc = "ice caves full of sapphires and gems", size = 28, amount = 80, deepness = 4, strength = 6, scale = 9, ore = 0.25f, fuel = 3, level = 3, sell = 10000, radius = 19, angle = 270, speed = 20, changes = new[] { 29, 19, 10 }, real = new[] { 16, 9, 17 }, colors = new Color32[] { new Color32(200, 230, 255, 255), new Color32(60, 90, 220, 255), new Color32(120, 255, 200, 255) }, health = new[] { 15f, 25f, 40f }, sky = new Color32(10, 30, 50, 255), frost = true, cave = true },
-        new Spec { id = "Blackhole", desc = "the end of the map", size = 30, amount = 90, deepness = 4, strength = 2, scale = 6, ore = 0.4f, fuel = 5, level = 5, sell = 1000000, radius = 25, angle = 45, speed = 10, spin = 0.5f, changes = new[] { 31, 20, 10 }, real = new[] { 19, 15, 12 }, colors = new Color32[] { new Color32(40, 0, 60, 255), new Color32(80, 0, 120, 255), new Color32(230, 230, 255, 255) }, health = new[] { 50f, 80f, 120f }, sky = new Color32(0, 0, 0, 255), blackhole = true },
+        new Spec { id = "Rubble", desc = "iron, tin and quartz under falling rocks", size = 24, amount = 70, deepness = 3, strength = 5, scale = 8, ore = 0.15f, fuel = 1.5f, level = 1, sell = 100, radius = 11, angle = 90, speed = 40, changes = new[] { 25, 16, 8 }, real = new[] { 3, 4, 7 }, colors = new Color32[] { new Color32(140, 130, 120, 255), new Color32(160, 160, 170, 255), new Color32(220, 220, 240, 255) }, health = new[] { 3f, 5f, 8f }, sky = new Color32(40, 30, 30, 255), meteors = true, challenges = new[] { "hitcount", "timelimit", "fueldivision" } },
+        new Spec { id = "Cinder", desc = "magma, gold and rubies; radiation and raiders", size = 26, amount = 70, deepness = 3, strength = 4, scale = 12, ore = 0.2f, fuel = 2, level = 2, sell = 2000, radius = 15, angle = 180, speed = 30, changes = new[] { 27, 18, 9 }, real = new[] { 18, 6, 8 }, colors = new Color32[] { new Color32(200, 80, 30, 255), new Color32(230, 190, 40, 255), new Color32(200, 30, 60, 255) }, health = new[] { 8f, 12f, 18f }, sky = new Color32(60, 20, 10, 255), radiation = true, enemies = true, wave = true, challenges = new[] { "fueldamagepercent", "frozen", "blockhealth" } },
+        new Spec { id = "Glacier", desc = "ice caves full of sapphires and gems", size = 28, amount = 80, deepness = 4, strength = 6, scale = 9, ore = 0.25f, fuel = 3, level = 3, sell = 10000, radius = 19, angle = 270, speed = 20, changes = new[] { 29, 19, 10 }, real = new[] { 16, 9, 17 }, colors = new Color32[] { new Color32(200, 230, 255, 255), new Color32(60, 90, 220, 255), new Color32(120, 255, 200, 255) }, health = new[] { 15f, 25f, 40f }, sky = new Color32(10, 30, 50, 255), frost = true, cave = true, challenges = new[] { "fueldivision", "hitcount", "fueldamagepercent" } },
+        new Spec { id = "Blackhole", desc = "the end of the map", size = 30, amount = 90, deepness = 4, strength = 2, scale = 6, ore = 0.4f, fuel = 5, level = 5, sell = 1000000, radius = 25, angle = 45, speed = 10, spin = 0.5f, changes = new[] { 31, 20, 10 }, real = new[] { 19, 15, 12 }, colors = new Color32[] { new Color32(40, 0, 60, 255), new Color32(80, 0, 120, 255), new Color32(230, 230, 255, 255) }, health = new[] { 50f, 80f, 120f }, sky = new Color32(0, 0, 0, 255), blackhole = true, challenges = new[] { "timelimit", "fueltake", "blockhealth" } },
     };
 
     public static void Home(PlanetGeneratorManager gen)
@@ -121,12 +139,13 @@ public static class SolarSystemScene
             p.challeg2 = toggles[1];
             p.challeg3 = toggles[2];
             p.uiListener = hover;
+            Rule[] r = s.challenges.Select(id => rules.First(x => x.id == id)).ToArray();
             Challenges c = p.gameObject.AddComponent<Challenges>();
-            c.challengenames = new[] { "tough blocks", "frozen", "fuel leak" };
-            c.challengedescription = new[] { "blocks have 3x health", "the drill freezes over", "fuel drains twice as fast" };
-            c.ID = new[] { "blockhealth", "frozen", "fueltake" };
-            c.multiplier = new[] { 3f, 1f, 1f };
-            c.boostID = new[] { "block drops", "drill damage", "drill fuel" };
+            c.challengenames = r.Select(x => x.name).ToArray();
+            c.challengedescription = r.Select(x => x.desc).ToArray();
+            c.ID = s.challenges.ToArray();
+            c.multiplier = r.Select(x => x.multiplier).ToArray();
+            c.boostID = r.Select(x => x.boost).ToArray();
             c.multiplierboost = new[] { 0.5f, 0.5f, 0.5f };
             c.completed = new float[3];
             c.selected = new bool[3];

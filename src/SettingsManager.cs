@@ -117,7 +117,8 @@ public class SettingsManager : MonoBehaviour
             }
         }
         // First-run defaults are 120 FPS, both volumes at 0.2, particles on, vsync off and camera
-        // shake at 1.
+        // shake at 1. Outside the intro they also mark the intro done, so the main controls are
+        // the source from then on.
         if (PlayerPrefs.GetFloat("INTROISDONE") == 0)
         {
             Application.targetFrameRate = 120;
@@ -132,6 +133,10 @@ public class SettingsManager : MonoBehaviour
             camshakeS.value = 1;
             camshake = 1;
             go = true;
+            if (!introG.activeSelf)
+            {
+                PlayerPrefs.SetFloat("INTROISDONE", 1);
+            }
         }
     }
     /// <summary>

@@ -108,7 +108,7 @@ public class EconomyTests
         string file = Fresh();
         FarmingSystem farm = Play.Find<FarmingSystem>();
         ResourceManager res = Play.Find<ResourceManager>();
-        Play.Find<Stats>().stat[38] = 1;
+        Play.Do("button Stats Stats.AddValue \"seed luck\" 1");
         farm.seedchance[0] = 1;
         Travel();
         Play.Do("hold W", "frames 300", "release W");
@@ -164,6 +164,7 @@ public class EconomyTests
         Assert.Equal(0.3f, owl.currentboost[0], 4);
         Assert.Equal(0.0625f, owl.currentboost[1], 4);
         Travel();
+        Assert.Contains("pet1/nameT: owl[3]", Play.Output(() => Play.Do("frames 1", "show petsui")));
         petfly fly = Play.Find<petfly>();
         Assert.Same(owl, fly.pett);
         Assert.Same(Play.Find<Drill>().transform, fly.drillpos);
@@ -202,7 +203,7 @@ public class EconomyTests
         Assert.Equal(2, ui.spawn2.childCount);
         Play.Do("button skinbutton#2 skinmanager.Click");
         Travel();
-        Assert.Equal("bulldozer", Play.Find<Drill>().drillsprite.sprite.name);
+        Assert.StartsWith("drillsprite: sprite bulldozer", Play.Output(() => Play.Do("show drillsprite")));
         Play.Frames(260);
         Restart(file);
         mile = Play.Find<MilestoneManager>();

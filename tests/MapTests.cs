@@ -102,7 +102,8 @@ public class MapTests
         Assert.True(gen.healthboostC);
         Assert.Equal(2, drill.fueltakeC);
         gen.core.health = -5;
-        Play.Do("frames 3", "button leave ButtonDo.Click", "frames 420", "click Terra", "frames 3");
+        Play.Do("frames 3", "button settings SettingsManager.changescene SolarSystem", "frames 80", "click Terra", "frames 3");
+        Assert.Equal(1, Time.timeScale);
         chal = Obj("Terra").GetComponent<Challenges>();
         Assert.Equal(new float[] { 3, 0, 3 }, chal.completed);
         Assert.Equal(new Color32(150, 150, 150, 150), (Color32)chal.nameT[0].color);
@@ -138,8 +139,22 @@ public class MapTests
         Assert.Equal("SampleScene", Scene());
         Play.Do("button settings SettingsManager.DeleteSave", "frames 80");
         Assert.Equal("SolarSystem", Scene());
-        Assert.Equal(0, PlayerPrefs.GetFloat("FRAMERATE"));
+        Assert.Equal(120, PlayerPrefs.GetFloat("FRAMERATE"));
         Assert.Equal(120, Application.targetFrameRate);
+    }
+
+    [Fact]
+    public void AfterDeleteSaveTheMapKeepsItsSlidersAndARunPauses()
+    {
+        Play.ToRun();
+        Play.Do("button settings SettingsManager.DeleteSave", "frames 80", "slider music 0.9", "frames 2");
+        Assert.Equal(0.9f, Play.Find<SettingsManager>().MUSICS.value);
+        Play.Do("click Terra", "frames 3", "button buy TravelUI.BuyOrTravel", "frames 80");
+        Assert.Equal("paused: inactive", Play.Output(() => Play.Do("show pausemenu/paused")).Trim());
+        Play.Do("press Escape", "frames 1");
+        Assert.Equal("SampleScene", Scene());
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal("paused: PAUSED", Play.Output(() => Play.Do("show pausemenu/paused")).Trim());
     }
 
     [Fact]

@@ -20,7 +20,7 @@ static class Play
     {
         foreach (string line in lines)
         {
-            Program.Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            Program.Run(Program.Words(line));
         }
     }
 
@@ -46,10 +46,11 @@ static class Play
         Do("click " + planet, "frames 3", "button buy TravelUI.BuyOrTravel", "frames 80");
     }
 
-    public static string Errors(Action a)
+    public static string Output(Action a)
     {
-        TextWriter err = Console.Error;
+        TextWriter output = Console.Out, err = Console.Error;
         StringWriter log = new StringWriter();
+        Console.SetOut(log);
         Console.SetError(log);
         try
         {
@@ -57,8 +58,11 @@ static class Play
         }
         finally
         {
+            Console.SetOut(output);
             Console.SetError(err);
         }
-        return string.Join("\n", log.ToString().Split('\n').Where(l => l.Contains("Exception")));
+        return log.ToString();
     }
+
+    public static string Errors(Action a) => string.Join("\n", Output(a).Split('\n').Where(l => l.Contains("Exception")));
 }

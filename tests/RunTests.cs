@@ -7,7 +7,7 @@ using Xunit;
 
 public class RunTests
 {
-    static void ToPlanet(string planet, float prestige = 0, string challenge = null)
+    static void ToPlanet(string planet, float prestige = 0, params string[] challenges)
     {
         Play.Start();
         if (prestige > 0)
@@ -18,7 +18,7 @@ public class RunTests
         Play.Find<Stats>().stat[7] = 5;
         Play.Find<ResourceManager>().coins = 1e9f;
         Play.Do("frames 2", "click " + planet, "frames 3", "button buy TravelUI.BuyOrTravel", "frames 2", "click " + planet, "frames 3");
-        if (challenge != null)
+        foreach (string challenge in challenges)
         {
             Play.Do("toggle " + challenge + " on", "frames 1");
         }
@@ -84,8 +84,9 @@ public class RunTests
     {
         Play.ToRun();
         Play.Find<buddy>().gameObject.SetActive(false);
-        Play.Do("mouse 960 300");
+        Play.Do("mouse 960 300", "frames 30");
         Drill d = Play.Find<Drill>();
+        Assert.True(Vector3.Dot(d.transform.right, -d.transform.position.normalized) > 0.95f);
         GameObject death = d.deathScreen;
         ResourceManager res = Play.Find<ResourceManager>();
         Assert.True(FramesUntil(() => death.activeSelf, 3000));
@@ -144,13 +145,14 @@ public class RunTests
         st.stat[13] = 1000;
         st.stat[14] = 2;
         st.stat[68] = 8;
-        st.stat[76] = 1;
-        st.stat[84] = 3;
-        Play.Do("press L", "mouse 960 300", "frames 150");
+        st.stat[4] = 1e6f;
+        Play.Do("button Stats Stats.AddValue \"poison shrapnel\" 1", "button Stats Stats.AddValue \"bundle size\" 3", "press L", "mouse 960 300", "frames 60");
         Drill d = Play.Find<Drill>();
         Assert.Equal("(2) 6", d.grenadeT.text);
         int before = Blocks().Length;
-        Play.Do("press Space", "frames 60", "press Space", "frames 100");
+        Play.Do("press Space", "frames 20", "press Space", "frames 1");
+        Assert.True(FramesUntil(() => Play.Find<Grenade>() == null && Play.Find<explosion>() == null, 400));
+        Play.Frames(30);
         Assert.Equal(0f, d.explosioncurrent);
         Assert.True(Blocks().Length < before);
         Assert.DoesNotContain(d.spawnables.Cast<Transform>(), t => t.name.StartsWith("shrapnel"));
@@ -198,13 +200,13 @@ public class RunTests
     }
 
     [Fact]
-    public void J9_FrostSlowsAndScalesFuelLossOnGlacierOnlyWithTheChallenge()
+    public void J9_FrostSlowsAndScalesFuelLossOnGlacierWithoutAChallenge()
     {
-        ToPlanet("Glacier", 2, "challenge2");
+        ToPlanet("Glacier");
         Drill d = Play.Find<Drill>();
         Play.Frames(100);
         Assert.True(d.frost && d.frostmeter > 1 && d.snow.activeSelf);
-        ToPlanet("Glacier");
+        ToPlanet("Terra");
         d = Play.Find<Drill>();
         float fuel = d.fuelcurrent;
         Play.Frames(100);
@@ -265,5 +267,30 @@ public class RunTests
         Assert.Equal(plainCore * 3, Core().maxhealth, 2);
         ToPlanet("Terra", 2, "challenge2");
         Assert.Equal(1.5f, Play.Find<Drill>().damageC);
+        Assert.True(Play.Find<Drill>().frost);
+    }
+
+    [Fact]
+    public void ChallengesCountHitsTakeFuelPerHitHalveTheTankAndRunAClock()
+    {
+        ToPlanet("Glacier", 0, "challenge2", "challenge3");
+        Drill d = Play.Find<Drill>();
+        d.stat.stat[4] = 1e6f;
+        Play.Do("mouse 960 300");
+        float fuel = d.fuelcurrent;
+        for (int i = 0; i < 500 && d.hitcountC == 300; i++)
+        {
+            fuel = d.fuelcurrent;
+            Play.Frames(1);
+        }
+        Assert.Equal(299, d.hitcountC);
+        Assert.InRange(d.fuelcurrent / fuel, 0.94f, 0.96f);
+        ToPlanet("Rubble", 0, "challenge2", "challenge3");
+        d = Play.Find<Drill>();
+        Play.Frames(50);
+        Assert.Equal(50, d.fuelS.maxValue, 2);
+        Assert.InRange(float.Parse(d.timelimitT.text), 57, 59);
+        d.timelimitC = -1;
+        Assert.True(FramesUntil(() => d.deathScreen.activeSelf, 100));
     }
 }
