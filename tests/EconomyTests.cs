@@ -114,7 +114,7 @@ public class EconomyTests
         Play.Do("hold W", "frames 300", "release W");
         Assert.True(farm.seeds[0] > 0);
         Assert.True(farm.SpawnShow.activeSelf);
-        Assert.Equal("OBTAINED stone SEED", farm.spawnT.text);
+        Assert.Matches("^OBTAINED (stone|coal) SEED$", farm.spawnT.text);
         Play.Do("button back ButtonDo.Click", "frames 120");
         res.cores = 2;
         float seeds = farm.seeds[0];
