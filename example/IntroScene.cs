@@ -92,6 +92,9 @@ public static class IntroScene
         s.menu = Managers.Go("pausemenu", t);
         s.settingse = Managers.Go("settingspanel", s.menu.transform);
         s.deleteasva = Managers.Go("deletesave", s.menu.transform);
+        Managers.Text<TextMeshProUGUI>("paused", s.menu.transform, "PAUSED");
+        Managers.Add<ButtonDo>("opensettings", s.menu.transform).on = new[] { s.settingse };
+        Managers.Add<ButtonDo>("opendelete", s.menu.transform).on = new[] { s.deleteasva };
         Transform p = s.settingse.transform;
         s.SFXS = Bar("sfx", p, 0, 1, 0.2f);
         s.MUSICS = Bar("music", p, 0, 1, 0.2f);

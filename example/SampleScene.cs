@@ -189,9 +189,6 @@ public static class SampleScene
 
     static void Settings(SettingsManager s, GameObject maine, Transform dier)
     {
-        Text("paused", s.menu.transform, true).text = "PAUSED";
-        SamplePrefabs.Obj("opensettings", s.menu.transform).AddComponent<ButtonDo>().on = new GameObject[] { s.settingse };
-        SamplePrefabs.Obj("opendelete", s.menu.transform).AddComponent<ButtonDo>().on = new GameObject[] { s.deleteasva };
         s.mainG = maine;
         s.dier = dier;
     }

@@ -118,6 +118,8 @@ public class MapTests
         SettingsManager s = Play.Find<SettingsManager>();
         Play.Do("press Escape", "frames 1");
         Assert.Equal(0, Time.timeScale);
+        Play.Do("button opensettings ButtonDo.On");
+        Assert.True(s.settingse.activeSelf);
         Play.Do("slider framerate 60", "slider music 0.6", "toggle particles off", "toggle vsync on", "slider camshake 0.5",
             "button settings SettingsManager.ChangeResStyle windowed", "dropdown resolution 2", "button settings SettingsManager.SetResolution",
             "press Escape", "frames 1");
