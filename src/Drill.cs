@@ -246,8 +246,7 @@ public class Drill : MonoBehaviour
                 fueltakeC += multiplier[i];
             }
         }
-        // Starting fuel uses the boost multiplier fuelC. The cap in FixedUpdate does not include
-        // fuelC.
+        // Starting fuel uses the boost multiplier fuelC, and so does the cap in FixedUpdate.
         fuelcurrent = stat.returnNumber(3)*fuelC;
         frostmeter = 1f;
         electricitycurrent = 0;
@@ -437,8 +436,7 @@ public class Drill : MonoBehaviour
             blockdata block = hit.transform.GetComponent<blockdata>();
             // One contact can lower block health several times: here, again on a critical, and
             // again inside HitBlock at the end. Each path checks for health <= 0 and may call
-            // DestroyBlock, so the same block can be processed again after it has already been
-            // handed to Destroy in this frame.
+            // DestroyBlock, which pays a block only once.
             block.health -= returnDamage(false);
 
             GameObject show = Instantiate(damageShow, transform.position, transform.rotation);
@@ -469,15 +467,14 @@ public class Drill : MonoBehaviour
             }
             minedT.text = res.resources[block.type];
 
-            if (proteccurrent<=0f && (block.maxhealth - stat.returnNumber(4)*1.5f) > 0)
+            if (proteccurrent<=0f && (block.maxhealth - (stat.returnNumber(4)+elechull)*1.5f) > 0)
             {
                 if (frost)
                 {
                     // Hull loss only applies when protection is used up and the block's max health
-                    // beats 1.5 times the hull stat. The guard ignores elechull but the
-                    // subtraction includes it, so a strong electricity bonus can make the amount
-                    // negative and refill fuel. Frost scales the loss by frostmeter / 10. Both
-                    // branches are then reduced by the percentage in returnNumber(74).
+                    // beats 1.5 times the hull stat plus elechull. Frost scales the loss by
+                    // frostmeter / 10. Both branches are then reduced by the percentage in
+                    // returnNumber(74).
                     fuelcurrent -= (block.maxhealth - (stat.returnNumber(4)+elechull)*1.5f) * frostmeter / 10 / 100 * (100 - stat.returnNumber(74));
                 }
                 else
@@ -699,9 +696,9 @@ public class Drill : MonoBehaviour
 
         if (stat.returnNumber(26) > 0)
         {
-            // Siphon drops resources on every hit, not only when a block breaks. The +1 keeps a
-            // minimum yield when elecdrop is 0.
-            rs.AddValue(block.type, ((block.amount*stat.returnNumber(6)*elecdrop)+1) * stat.returnNumber(26),true,true);
+            // Siphon drops resources on every hit, not only when a block breaks. As with the drop
+            // on a break, electricity adds on top of 1.
+            rs.AddValue(block.type, (block.amount*stat.returnNumber(6)*(elecdrop + 1)) * stat.returnNumber(26),true,true);
         }
         if (stat.returnNumber(28)>0)
         {
@@ -719,9 +716,8 @@ public class Drill : MonoBehaviour
                 hit.transform.gameObject.GetComponent<PoisonThing>().dps += stat.returnNumber(28) + returnDamage(false) * stat.returnNumber(28);
                 if (block.name != "core" && block.name != "enemy")
                 {
-                    // The cast to byte wraps on overflow. A green channel already near 255 plus 20
-                    // comes out dark green instead of saturating.
-                    byte lele = (byte)((hit.transform.gameObject.GetComponent<SpriteRenderer>().color.g * 255) + 20);
+                    // Green rises by 20 and stops at 255.
+                    byte lele = (byte)Mathf.Clamp((hit.transform.gameObject.GetComponent<SpriteRenderer>().color.g * 255) + 20, 0, 255);
                     byte lele2 = (byte)(hit.transform.gameObject.GetComponent<SpriteRenderer>().color.r * 255);
                     byte lele3 = (byte)(hit.transform.gameObject.GetComponent<SpriteRenderer>().color.b * 255);
                     hit.transform.gameObject.GetComponent<SpriteRenderer>().color = new Color32(lele2, lele, lele3, 255);
@@ -764,8 +760,9 @@ public class Drill : MonoBehaviour
     public void DestroyBlock(blockdata block, Transform hit)
     {
         // Core blocks are never destroyed or rewarded through this path. Enemy blocks give bonus
-        // resource 22, scaled by prestige to the power 2.6.
-        if (block.name != "core")
+        // resource 22, scaled by prestige to the power 2.6. A block already handed to Destroy is
+        // disabled, so it is not paid again before it is gone.
+        if (block.name != "core" && block.enabled)
         {
             if (stat.returnNumber(54) >= 1)
             {
@@ -841,6 +838,7 @@ public class Drill : MonoBehaviour
                 }
             }
             
+            block.enabled = false;
             Destroy(block.gameObject);
         }
     }
@@ -959,13 +957,14 @@ public class Drill : MonoBehaviour
             }
             CheckHit();
             // Fuel is clamped between -1 and the same cap that fuelS.maxValue is given two lines
-            // below, so electricity, fuel division, depth and core boosts all raise or lower the
-            // ceiling together. Example: returnNumber(3)=100, elecfuel=0.5, fueldivision=2,
-            // depthfactor=1.2, corefuel=1 gives a cap of 100*1.5/2*1.2 = 90. The floor of -1 keeps
-            // the value at or below zero, so the death check further down still fires.
-            fuelcurrent = Mathf.Clamp(fuelcurrent,-1f,stat.returnNumber(3)*(elecfuel+1)/fueldivision*depthfactor*corefuel);
+            // below, so the fuel boost, electricity, fuel division, depth and core boosts all raise
+            // or lower the ceiling together. Example: returnNumber(3)=100, fuelC=1, elecfuel=0.5,
+            // fueldivision=2, depthfactor=1.2, corefuel=1 gives a cap of 100*1.5/2*1.2 = 90. The
+            // floor of -1 keeps the value at or below zero, so the death check further down still
+            // fires.
+            fuelcurrent = Mathf.Clamp(fuelcurrent,-1f,stat.returnNumber(3)*fuelC*(elecfuel+1)/fueldivision*depthfactor*corefuel);
             fuelT.text = "fuel: " + res.numberconverter(fuelcurrent) + "/" + res.numberconverter(fuelS.maxValue);
-            fuelS.maxValue = stat.returnNumber(3)*(elecfuel + 1) / fueldivision * depthfactor * corefuel;
+            fuelS.maxValue = stat.returnNumber(3)*fuelC*(elecfuel + 1) / fueldivision * depthfactor * corefuel;
             fuelS.value = fuelcurrent * fuelC;
 
             // The displayed fuel eases toward the real value by 12 * deltaTime of the gap each

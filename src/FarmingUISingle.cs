@@ -29,8 +29,9 @@ public class FarmingUISingle : MonoBehaviour
     }
    private void FixedUpdate()
     {
-        // Same formula as FarmingSystem.Farm; keep both in step.
-        producingT.text = "producing per second: " + res.numberconverter((((stat.returnNumber(6) * mas.doubledrop[type] * Mathf.Pow(farm.seedupgrades[type], 1.7f)) + 1) * (Mathf.Pow(farm.prestige[type], 2.5f)) + 1));
+        // Same formula as FarmingSystem.Farm, which produces nothing without upgrades; keep both
+        // in step.
+        producingT.text = "producing per second: " + res.numberconverter(farm.seedupgrades[type] > 0 ? (((stat.returnNumber(6) * mas.doubledrop[type] * Mathf.Pow(farm.seedupgrades[type], 1.7f)) + 1) * (Mathf.Pow(farm.prestige[type], 2.5f)) + 1) : 0);
         upgradeT.text = "upgrade: " + res.numberconverter((Mathf.Pow(farm.seedupgrades[type], 1.5f))) + " seeds";
         nameT.text = farm.resources[type] + " seeds";
         seedsT.text = "seeds: " + res.numberconverter(farm.seeds[type]);

@@ -257,8 +257,9 @@ public class Generation : MonoBehaviour
             }
             if(boostID[i] == "block drops")
             {
-                // Example: completed 4 with boostmultiplier 0.5 gives 4^0.5 + 1 = 3.
-                dropboostM = Mathf.Pow(completed[i], boostmultiplier[i])+1;
+                // Example: completed 4 with boostmultiplier 0.5 gives 4^0.5 = 2, so blocks drop
+                // x 3.
+                dropboostM = Mathf.Pow(completed[i], boostmultiplier[i]);
             }
         }
 
@@ -507,7 +508,7 @@ public class Generation : MonoBehaviour
             {
                 // A block is placed only where the noise times cavefreg is at least 1; other spots
                 // are left empty as caves.
-                if (Mathf.PerlinNoise(pos.x + 0.001f*cavescale + 0.001f + seed, pos.y + 0.001f*cavescale + 0.001f + seed)* cavefreg >=1)
+                if (Mathf.PerlinNoise(pos.x * cavescale + 0.001f + seed, pos.y * cavescale + 0.001f + seed)* cavefreg >=1)
                 {
                     g = Instantiate(block,pos,rot);
                 }
@@ -520,9 +521,10 @@ public class Generation : MonoBehaviour
             {
                 #region first case of rotation dogshit (lowkey still have it)
                 // With movewave, each surface block gets a holder in layers[i] and every deeper
-                // block in the same slot i is parented to it; this only works because the surface
-                // ring is spawned first.
-                if (surface)
+                // block in the same slot i is parented to it; this works because the surface ring
+                // is spawned first. A slot whose surface is a cave gets its holder at its first
+                // block.
+                if (surface || layers[i] == null)
                 {
                     if (movewave)
                     {
@@ -590,6 +592,15 @@ public class Generation : MonoBehaviour
                             blk.health = ((radius - 1 - size) * -healthmultiplier[color]);
                             blk.health -= (blk.health / 100) * bannana.durable[resourcesreal[color]];
                         }
+                        if (healthboostC)
+                        {
+                            blk.health *= healthboostM;
+                        }
+                        if (prestige > 1)
+                        {
+                            blk.health *= boost;
+                        }
+                        blk.maxhealth = blk.health;
                     }
                     else
                     {

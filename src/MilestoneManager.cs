@@ -196,8 +196,8 @@ public class MilestoneManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Only unlocked is written per skin. unlockedC and blocksbroken milestones beyond the level
-    /// are not stored separately.
+    /// unlocked and unlockedC are written per skin. Blocksbroken milestones beyond the level are
+    /// not stored separately.
     /// </summary>
     private void Save()
     {
@@ -212,6 +212,10 @@ public class MilestoneManager : MonoBehaviour
         {
             PlayerPrefs.SetInt("skin" + i.ToString(), unlocked[i]);
         }
+        for (int i = 0; i < unlockedC.Length; i++)
+        {
+            PlayerPrefs.SetInt("skinC" + i.ToString(), unlockedC[i]);
+        }
 
     }
     private void Load()
@@ -225,6 +229,10 @@ public class MilestoneManager : MonoBehaviour
         for (int i = 0; i < unlocked.Length; i++)
         {
             unlocked[i] = PlayerPrefs.GetInt("skin" + i.ToString());
+        }
+        for (int i = 0; i < unlockedC.Length; i++)
+        {
+            unlockedC[i] = PlayerPrefs.GetInt("skinC" + i.ToString());
         }
     }
 }

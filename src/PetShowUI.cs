@@ -81,8 +81,6 @@ public class PetShowUI : MonoBehaviour
             if (petver.level >= petver.unlock[i])
             {
                 buffT[i].color = new Color32(255,88,88,255);
-                // This branch formats differently from PetPopUp. A multiplier boost shows as a
-                // percentage here, but as a raw "x" in the popup.
                 if (petver.boostnamere[i] != 6)
                 {
                     if (petver.justone[i] == false)
@@ -91,7 +89,7 @@ public class PetShowUI : MonoBehaviour
 
                         if (petver.plus[i] == true)
                         {
-                            buffT[i].text = petver.boostname[i] + " x %" + res.numberconverter(petver.currentboost[i] * 100);
+                            buffT[i].text = petver.boostname[i] + " x " + res.numberconverter(petver.currentboost[i]);
                         }
                         else
                         {

@@ -192,9 +192,8 @@ public class PlanetInfo : MonoBehaviour
     public void BigChungus()
     {
         ResourceManager res = GameObject.FindGameObjectWithTag("resourceman").GetComponent<ResourceManager>();
-        // The bought field is not set here. The FixedUpdate check on PlayerPrefs sets it on the
-        // next step, so until then gen.bought and the button text still follow the old value.
         PlayerPrefs.SetFloat(ID + "bought", 1);
+        bought = true;
         set.SetActive(true);
         nameT.text = name;
         desT.text = description;

@@ -49,8 +49,9 @@ public class SettingsManager : MonoBehaviour
     public int[] keybinds;
     public float savedele;
     /// <summary>
-    /// Writes each binding under "settingkeybind" plus its index. keybindsS must be at least as
-    /// long as keybinds, or the second loop throws.
+    /// Writes each binding under "settingkeybind" plus its index, and its name under
+    /// "settingkeybindS" plus its index. keybindsS must be at least as long as keybinds, or the
+    /// second loop throws.
     /// </summary>
     public void updatekeybinds()
     {
@@ -60,7 +61,7 @@ public class SettingsManager : MonoBehaviour
         }
         for (int i = 0; i < keybinds.Length; i++)
         {
-            PlayerPrefs.SetString("settingkeybind" + i, keybindsS[i]);
+            PlayerPrefs.SetString("settingkeybindS" + i, keybindsS[i]);
         }
     }
     /// <summary>
@@ -105,7 +106,7 @@ public class SettingsManager : MonoBehaviour
             }
             for (int i = 0; i < keybinds.Length; i++)
             {
-                PlayerPrefs.SetString("settingkeybind" + i, keybindsS[i]);
+                PlayerPrefs.SetString("settingkeybindS" + i, keybindsS[i]);
                 
             }
         }else

@@ -23,7 +23,7 @@ public class SolarSystemGizmo : MonoBehaviour
     {
         if(selected != null)
         {
-            cam.position = Vector3.SmoothDamp(transform.position, new Vector3(selected.position.x, selected.position.y, -10), ref velocity, smoothTime);
+            cam.position = Vector3.SmoothDamp(cam.position, new Vector3(selected.position.x, selected.position.y, -10), ref velocity, smoothTime);
             delay += Time.deltaTime;
             // A click only clears the selection once 0.2 s have accumulated. delay is reset only
             // when the selection is cleared.

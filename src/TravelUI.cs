@@ -41,9 +41,7 @@ public class TravelUI : MonoBehaviour
             if (res.coins >= gen.cost)
             {
                 res.coins -= gen.cost;
-                PlanetInfo planet = gen.planetPwithoutthing.GetComponent<PlanetInfo>();
-                planet.bought = true;
-                planet.BigChungus();
+                gen.planetPwithoutthing.GetComponent<PlanetInfo>().BigChungus();
             }
         }
     }

@@ -101,12 +101,12 @@ public class explosion : MonoBehaviour
                              if (drl.stat.returnNumber(28) > 0) {
                                  if (hit.transform.TryGetComponent(out PoisonThing poisonBlock))
                                  { poisonBlock.dps += damage/5 * drl.stat.returnNumber(28); }
-                                 else { hit.transform.gameObject.AddComponent<PoisonThing>(); hit.transform.gameObject.GetComponent<PoisonThing>().dps += damage/5; byte gr = (byte)((hit.transform.gameObject.GetComponent<SpriteRenderer>().color.g * 255) + 20); byte rr = (byte)((hit.transform.gameObject.GetComponent<SpriteRenderer>().color.r * 255)); byte br = (byte)((hit.transform.gameObject.GetComponent<SpriteRenderer>().color.b * 255)); hit.transform.gameObject.GetComponent<SpriteRenderer>().color = new Color32(rr, gr, br, 255); }
+                                 else { hit.transform.gameObject.AddComponent<PoisonThing>(); hit.transform.gameObject.GetComponent<PoisonThing>().dps += damage/5; byte gr = (byte)Mathf.Clamp((hit.transform.gameObject.GetComponent<SpriteRenderer>().color.g * 255) + 20, 0, 255); byte rr = (byte)((hit.transform.gameObject.GetComponent<SpriteRenderer>().color.r * 255)); byte br = (byte)((hit.transform.gameObject.GetComponent<SpriteRenderer>().color.b * 255)); hit.transform.gameObject.GetComponent<SpriteRenderer>().color = new Color32(rr, gr, br, 255); }
                              }
                          }
                          
                          // Beam kills never destroy cores and never pay the enemy reward.
-                         if (hitBlock.health <= 0 && hitBlock.name != "core")
+                         if (hitBlock.health <= 0 && hitBlock.name != "core" && hitBlock.enabled)
                          {
                              // Particles spawn with a 1-in-15 chance (an int in 0..14 equal to 1),
                              // and only when the particals setting is 1.
@@ -132,7 +132,9 @@ public class explosion : MonoBehaviour
                              }
  
                              // Destroy takes effect at the end of the frame, so the sphere pass
-                             // below still sees this block in hitColliders.
+                             // below still sees this block in hitColliders; disabled, it is not
+                             // paid again.
+                             hitBlock.enabled = false;
                              Destroy(hitBlock.gameObject);
                          }
                      }
@@ -159,7 +161,7 @@ public class explosion : MonoBehaviour
                 {
                     poisonBlock.dps += damage/5;
                 }
-                else { hitColliders[i].transform.gameObject.AddComponent<PoisonThing>(); hitColliders[i].transform.gameObject.GetComponent<PoisonThing>().dps += damage/5; byte gr = (byte)((hitColliders[i].transform.GetComponent<SpriteRenderer>().color.g * 255) + 20); byte rr = (byte)((hitColliders[i].transform.GetComponent<SpriteRenderer>().color.r * 255)); byte br = (byte)((hitColliders[i].transform.GetComponent<SpriteRenderer>().color.b * 255)); hitColliders[i].transform.GetComponent<SpriteRenderer>().color = new Color32(rr, gr, br, 255); }
+                else { hitColliders[i].transform.gameObject.AddComponent<PoisonThing>(); hitColliders[i].transform.gameObject.GetComponent<PoisonThing>().dps += damage/5; byte gr = (byte)Mathf.Clamp((hitColliders[i].transform.GetComponent<SpriteRenderer>().color.g * 255) + 20, 0, 255); byte rr = (byte)((hitColliders[i].transform.GetComponent<SpriteRenderer>().color.r * 255)); byte br = (byte)((hitColliders[i].transform.GetComponent<SpriteRenderer>().color.b * 255)); hitColliders[i].transform.GetComponent<SpriteRenderer>().color = new Color32(rr, gr, br, 255); }
                 }
 
                 }
@@ -178,7 +180,7 @@ public class explosion : MonoBehaviour
                     }
                     
 
-                if (hitBlock.health <= 0) {
+                if (hitBlock.health <= 0 && hitBlock.enabled) {
                     // Enemies pay prestige^2.6 here and then also fall through to the normal block
                     // payout below.
                     if (hitBlock.name == "enemy") { drl.res.AddValue(22, Mathf.Pow(drl.Gen.prestige, 2.6f)); }
@@ -204,6 +206,7 @@ public class explosion : MonoBehaviour
                         farm.CheckChance(hitBlock.type, hitBlock.transform);
                     }
 
+                    hitBlock.enabled = false;
                     Destroy(hitBlock.gameObject);
                 }
                     

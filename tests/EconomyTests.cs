@@ -362,7 +362,7 @@ public class EconomyTests
     [Fact]
     public void CoreMilestonesPayResourcesWithoutTotalsAndUnlockTheirOwnSkins()
     {
-        Play.ToMap();
+        string file = Fresh();
         MilestoneManager mile = Play.Find<MilestoneManager>();
         ResourceManager res = Play.Find<ResourceManager>();
         res.corestotal = 5;
@@ -373,6 +373,8 @@ public class EconomyTests
         Assert.Equal(0, res.resourcetotal[0]);
         Assert.Equal(1, mile.unlockedC[1]);
         Assert.Equal(0, mile.unlocked[1]);
+        Restart(file);
+        Assert.Equal(1, Play.Find<MilestoneManager>().unlockedC[1]);
     }
 
     [Fact]

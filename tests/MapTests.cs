@@ -146,6 +146,21 @@ public class MapTests
     }
 
     [Fact]
+    public void ReboundKeysStayStoredAsKeyCodes()
+    {
+        Play.ToMap();
+        Play.Find<SettingsManager>().keybinds[9] = (int)KeyCode.P;
+        Play.Do("button settings SettingsManager.updatekeybinds");
+        Assert.Equal((int)KeyCode.P, PlayerPrefs.GetInt("settingkeybind9"));
+        PlayerPrefs.SetInt("settingkeybind", 1);
+        Engine.LoadScene("SolarSystem");
+        Engine.LoadScene("SolarSystem");
+        Play.Do("frames 1", "press P", "frames 1");
+        Assert.Equal((int)KeyCode.P, Play.Find<SettingsManager>().keybinds[9]);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
     public void AfterDeleteSaveTheMapKeepsItsSlidersAndARunPauses()
     {
         Play.ToRun();

@@ -61,6 +61,28 @@ public class RunTests
     }
 
     [Fact]
+    public void CavesFollowTheirScaleAndKeepMovingWavesWhole()
+    {
+        ToPlanet("Glacier");
+        PlanetGeneratorManager man = Play.Find<PlanetGeneratorManager>();
+        Generation g = Play.Find<Generation>();
+        man.movewave = true;
+        Assert.Equal("", Play.Errors(() =>
+        {
+            g.plubo();
+            Play.Frames(40);
+        }));
+        Assert.All(Blocks().Where(b => b.name == "block"), b => Assert.Equal("layer", b.transform.parent.name.Replace("(Clone)", "")));
+        // At scale 0 every spot reads the same noise: the planet is whole or all cave.
+        man.movewave = false;
+        man.cavescale = 0;
+        g.plubo();
+        Play.Frames(40);
+        int n = Blocks().Count(b => b.name == "block");
+        Assert.True(n == 0 || n == 80 * 30, n.ToString());
+    }
+
+    [Fact]
     public void J5_GlacierHasCavesBlackholeSpinsAndShinyBlocks()
     {
         ToPlanet("Glacier");
@@ -156,6 +178,27 @@ public class RunTests
         Assert.Equal(0f, d.explosioncurrent);
         Assert.True(Blocks().Length < before);
         Assert.DoesNotContain(d.spawnables.Cast<Transform>(), t => t.name.StartsWith("shrapnel"));
+    }
+
+    [Fact]
+    public void AGrenadesBeamsAndBlastPayEachBlockOnce()
+    {
+        Play.ToRun();
+        Stats st = Play.Find<Stats>();
+        st.stat[12] = 1;
+        st.stat[13] = 1000;
+        st.stat[14] = 2;
+        st.stat[54] = 1;
+        st.stat[68] = 8;
+        Play.Do("press L", "mouse 960 300", "frames 40");
+        MilestoneManager mile = Play.Find<MilestoneManager>();
+        int before = Blocks().Length;
+        float broken = mile.blocksbroken;
+        Play.Do("press Space", "frames 1");
+        Assert.True(FramesUntil(() => Play.Find<Grenade>() == null && Play.Find<explosion>() == null, 400));
+        Play.Frames(1);
+        Assert.True(mile.blocksbroken > broken);
+        Assert.Equal(before - Blocks().Length, mile.blocksbroken - broken);
     }
 
     [Fact]
@@ -257,6 +300,45 @@ public class RunTests
     }
 
     [Fact]
+    public void ABlockBrokenByTheDrillIsPaidOnce()
+    {
+        Play.ToRun();
+        Play.Frames(40);
+        Drill d = Play.Find<Drill>();
+        MilestoneManager mile = Play.Find<MilestoneManager>();
+        d.stat.stat[18] = 100;
+        d.stat.stat[54] = 1;
+        Play.Do("mouse 960 300");
+        int before = Blocks().Length;
+        Assert.True(FramesUntil(() => mile.blocksbroken >= 5, 600));
+        Play.Frames(1);
+        Assert.Equal(before - Blocks().Length, mile.blocksbroken);
+    }
+
+    [Fact]
+    public void HullLossNeedsTheBlockToBeatTheHullWithItsElectricityBonus()
+    {
+        Play.ToRun();
+        Play.Frames(40);
+        Drill d = Play.Find<Drill>();
+        d.stat.stat[4] = 10;
+        d.stat.stat[22] = 100;
+        d.stat.stat[75] = 16;
+        d.ElectricityS.maxValue = 100;
+        d.electricitycurrent = 100;
+        foreach (blockdata b in Blocks())
+        {
+            b.maxhealth = 17;
+            b.health = 1e6f;
+        }
+        d.fuelcurrent = 50;
+        Play.Do("mouse 960 300", "frames 100");
+        Assert.Equal(2.5f, d.elechull, 3);
+        Assert.Contains(Blocks(), b => b.health < 1e6f);
+        Assert.True(d.fuelcurrent < 50);
+    }
+
+    [Fact]
     public void ChallengesToughenBlocksAndBoostTheDrill()
     {
         ToPlanet("Terra", 2);
@@ -265,9 +347,15 @@ public class RunTests
         ToPlanet("Terra", 2, "challenge1");
         Assert.Equal(plain * 3, Blocks().Where(b => b.name == "block").Min(b => b.maxhealth), 2);
         Assert.Equal(plainCore * 3, Core().maxhealth, 2);
+        Play.Frames(30);
+        Assert.All(Blocks().Where(b => b.transform.position.magnitude < 17), b => Assert.Equal(b.maxhealth, b.health));
         ToPlanet("Terra", 2, "challenge2");
         Assert.Equal(1.5f, Play.Find<Drill>().damageC);
         Assert.True(Play.Find<Drill>().frost);
+        ToPlanet("Terra", 2, "challenge3");
+        Play.Frames(2);
+        Assert.Equal(150, Play.Find<Drill>().fuelS.maxValue, 2);
+        Assert.True(Play.Find<Drill>().fuelcurrent > 140);
     }
 
     [Fact]
@@ -288,7 +376,8 @@ public class RunTests
         ToPlanet("Rubble", 0, "challenge2", "challenge3");
         d = Play.Find<Drill>();
         Play.Frames(50);
-        Assert.Equal(50, d.fuelS.maxValue, 2);
+        // The small tank halves the fuel, its drill fuel boost adds half: 100 x 1.5 / 2.
+        Assert.Equal(75, d.fuelS.maxValue, 2);
         Assert.InRange(float.Parse(d.timelimitT.text), 57, 59);
         d.timelimitC = -1;
         Assert.True(FramesUntil(() => d.deathScreen.activeSelf, 100));
