@@ -49,9 +49,9 @@ public class Enemies : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Gravity is a constant force of 10 per frame toward the core, so its strength depends on
-        // frame rate.
-        if (useGrav) { AnchorRotateG(); rb.AddForce(gravT.right * 10) ; }
+        // Gravity toward the core is scaled by the frame time, so it comes to 10 per physics step
+        // at any frame rate and adds nothing while paused.
+        if (useGrav) { AnchorRotateG(); rb.AddForce(gravT.right * 10 * Time.deltaTime / Time.fixedDeltaTime) ; }
         del += Time.deltaTime;
         if(del >= maxdel)
         {

@@ -89,7 +89,7 @@ public class Movement : MonoBehaviour
             }
             if (Input.GetKey((KeyCode)setty.keybinds[2]))
             {
-                rb.AddForce(anchor.right * (stat.returnNumber(2) / 1.5f) / Mathf.Clamp(transform.GetComponent<Drill>().frostmeter / 50, 1, 100));
+                rb.AddForce(anchor.right * (stat.returnNumber(2) * 1.5f) / Mathf.Clamp(transform.GetComponent<Drill>().frostmeter / 50, 1, 100));
             }
         }
     }

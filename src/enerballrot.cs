@@ -25,7 +25,7 @@ public class enerballrot : MonoBehaviour
         else
         {
             // Looks the Drill up again on every tick until one is found.
-            drillpos = FindObjectOfType<Drill>().transform;
+            drillpos = FindObjectOfType<Drill>()?.transform;
         }
     }
 }

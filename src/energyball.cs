@@ -32,7 +32,7 @@ public class energyball : MonoBehaviour
                     // green.
                     if (hitColliders[l].transform.TryGetComponent(out PoisonThing poisonBlock))
                     { poisonBlock.dps += (drl.returnDamage(false)/5) * drl.stat.returnNumber(28); hitColliders[l].transform.GetComponent<SpriteRenderer>().color += new Color32(0, 50, 0, 0); }
-                        else { hitColliders[l].transform.gameObject.AddComponent<PoisonThing>(); hitColliders[l].transform.gameObject.GetComponent<PoisonThing>().dps += (drl.stat.returnNumber(28) + (drl.returnDamage(false) * drl.stat.returnNumber(28))); byte gr = (byte)((hitColliders[l].transform.GetComponent<SpriteRenderer>().color.g * 255) + 20); byte rr = (byte)((hitColliders[l].transform.GetComponent<SpriteRenderer>().color.r * 255)); byte br = (byte)((hitColliders[l].transform.GetComponent<SpriteRenderer>().color.b * 255)); hitColliders[l].transform.GetComponent<SpriteRenderer>().color = new Color32(rr, gr, br, 255); }
+                        else { hitColliders[l].transform.gameObject.AddComponent<PoisonThing>(); hitColliders[l].transform.gameObject.GetComponent<PoisonThing>().dps += (drl.stat.returnNumber(28) + (drl.returnDamage(false) * drl.stat.returnNumber(28))); byte gr = (byte)Mathf.Clamp((hitColliders[l].transform.GetComponent<SpriteRenderer>().color.g * 255) + 20, 0, 255); byte rr = (byte)((hitColliders[l].transform.GetComponent<SpriteRenderer>().color.r * 255)); byte br = (byte)((hitColliders[l].transform.GetComponent<SpriteRenderer>().color.b * 255)); hitColliders[l].transform.GetComponent<SpriteRenderer>().color = new Color32(rr, gr, br, 255); }
                     }
                     
                     if (hitBlock.name != "core" && hitBlock.name != "enemy")

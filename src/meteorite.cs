@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public class meteorite : MonoBehaviour
@@ -38,7 +39,7 @@ public class meteorite : MonoBehaviour
         // Other children and the meteorite itself are destroyed.
         if (other.CompareTag("block"))
         {
-            foreach (Transform VARIABLE in transform)
+            foreach (Transform VARIABLE in transform.Cast<Transform>().ToArray())
             {
                 if (VARIABLE.tag == "block") {
                     VARIABLE.parent = transform.parent;

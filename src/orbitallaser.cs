@@ -122,9 +122,9 @@ public class orbitallaser : MonoBehaviour
             }
             else
             {
-                // With nothing below the beam, delete is set to the fade threshold, which starts
+                // With nothing below the beam, delete is raised to the fade threshold, which starts
                 // the shrink.
-                delete = stat.returnNumber(43) - 1;
+                if (delete < stat.returnNumber(43) - 1) delete = stat.returnNumber(43) - 1;
             }
             // In the final second of the lifetime, particles stop and the beam narrows at a rate
             // proportional to stat 42.

@@ -9,6 +9,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime = Engine.Step;
+        public static float fixedDeltaTime => Engine.Step;
         public static float timeScale = 1f;
         public static float time;
         internal static void Reset()

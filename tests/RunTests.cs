@@ -229,6 +229,62 @@ public class RunTests
     }
 
     [Fact]
+    public void J6_BothSidewaysKeysCancelOut()
+    {
+        Play.ToRun();
+        Stats st = Play.Find<Stats>();
+        st.stat[2] = 300;
+        st.stat[8] = 1;
+        Drill d = Play.Find<Drill>();
+        float start = d.transform.position.magnitude;
+        Play.Do("mouse 960 300", "hold A", "hold D", "frames 20");
+        Assert.True(d.transform.position.magnitude < start);
+    }
+
+    [Fact]
+    public void J8_OrbitalBeamThatDigsThroughThePlanetGoesAway()
+    {
+        Play.ToMap();
+        Stats st = Play.Find<Stats>();
+        st.stat[0] = 1e6f;
+        st.stat[41] = 1;
+        st.stat[42] = 0.2f;
+        st.stat[43] = 4;
+        Play.Do("click Terra", "frames 3", "button buy TravelUI.BuyOrTravel", "frames 80", "mouse 960 300", "press R", "frames 2");
+        orbitallaser beam = Play.Find<orbitallaser>();
+        Assert.NotNull(beam);
+        Assert.True(FramesUntil(() => Core() == null, 1000));
+        Assert.True(FramesUntil(() => beam == null, 1000));
+    }
+
+    [Fact]
+    public void J9_EnemyGravityDoesNotBuildUpWhilePaused()
+    {
+        ToPlanet("Cinder");
+        Assert.True(FramesUntil(() => Play.Find<Enemies>() != null, 600));
+        Rigidbody rb = Play.Find<Enemies>().rb;
+        Play.Do("frames 2", "press Escape", "frames 300");
+        Vector3 before = rb.velocity;
+        Play.Do("press Escape", "frames 2");
+        Assert.InRange((rb.velocity - before).magnitude, 0, 5);
+    }
+
+    [Fact]
+    public void J9_MeteorLeavesAllItsBlocks()
+    {
+        ToPlanet("Rubble");
+        // The drill and the buddy stay out of the meteor's way, so it lands with all its blocks.
+        Play.Find<Drill>().gameObject.SetActive(false);
+        Play.Find<buddy>().gameObject.SetActive(false);
+        Assert.True(FramesUntil(() => Play.Find<meteorite>() != null, 600));
+        meteorite m = Play.Find<meteorite>();
+        Transform[] rocks = m.transform.Cast<Transform>().ToArray();
+        Assert.Equal(4, rocks.Length);
+        Assert.True(FramesUntil(() => m == null, 1000));
+        Assert.All(rocks, r => Assert.True(r != null && r.parent.name == "spawnables"));
+    }
+
+    [Fact]
     public void J9_WavesRadiationAndMeteors()
     {
         ToPlanet("Cinder");
