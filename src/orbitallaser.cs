@@ -124,7 +124,10 @@ public class orbitallaser : MonoBehaviour
             {
                 // With nothing below the beam, delete is raised to the fade threshold, which starts
                 // the shrink.
-                if (delete < stat.returnNumber(43) - 1) delete = stat.returnNumber(43) - 1;
+                if (delete < stat.returnNumber(43) - 1)
+                {
+                    delete = stat.returnNumber(43) - 1;
+                }
             }
             // In the final second of the lifetime, particles stop and the beam narrows at a rate
             // proportional to stat 42.
