@@ -168,37 +168,21 @@ public class RunTests
         st.stat[14] = 2;
         st.stat[68] = 8;
         st.stat[4] = 1e6f;
+        st.stat[54] = 1;
         Play.Do("button Stats Stats.AddValue \"poison shrapnel\" 1", "button Stats Stats.AddValue \"bundle size\" 3", "press L", "mouse 960 300", "frames 60");
         Drill d = Play.Find<Drill>();
         Assert.Equal("(2) 6", d.grenadeT.text);
+        MilestoneManager mile = Play.Find<MilestoneManager>();
         int before = Blocks().Length;
+        float broken = mile.blocksbroken;
         Play.Do("press Space", "frames 20", "press Space", "frames 1");
         Assert.True(FramesUntil(() => Play.Find<Grenade>() == null && Play.Find<explosion>() == null, 400));
         Play.Frames(30);
         Assert.Equal(0f, d.explosioncurrent);
         Assert.True(Blocks().Length < before);
-        Assert.DoesNotContain(d.spawnables.Cast<Transform>(), t => t.name.StartsWith("shrapnel"));
-    }
-
-    [Fact]
-    public void AGrenadesBeamsAndBlastPayEachBlockOnce()
-    {
-        Play.ToRun();
-        Stats st = Play.Find<Stats>();
-        st.stat[12] = 1;
-        st.stat[13] = 1000;
-        st.stat[14] = 2;
-        st.stat[54] = 1;
-        st.stat[68] = 8;
-        Play.Do("press L", "mouse 960 300", "frames 40");
-        MilestoneManager mile = Play.Find<MilestoneManager>();
-        int before = Blocks().Length;
-        float broken = mile.blocksbroken;
-        Play.Do("press Space", "frames 1");
-        Assert.True(FramesUntil(() => Play.Find<Grenade>() == null && Play.Find<explosion>() == null, 400));
-        Play.Frames(1);
-        Assert.True(mile.blocksbroken > broken);
+        // Beams, blasts, poison and the drill each pay a broken block once.
         Assert.Equal(before - Blocks().Length, mile.blocksbroken - broken);
+        Assert.DoesNotContain(d.spawnables.Cast<Transform>(), t => t.name.StartsWith("shrapnel"));
     }
 
     [Fact]
