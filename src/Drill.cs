@@ -203,11 +203,11 @@ public class Drill : MonoBehaviour
 
         for (int i = 0; i < (int)stat.returnNumber(34); i++)
         {
-            GameObject fuckmyassplease = Instantiate(drone, transform.position, transform.rotation);
-            fuckmyassplease.transform.GetComponent<Drones>().spawnables = spawnables;
-            fuckmyassplease.transform.parent = spawnables;
-            fuckmyassplease.transform.Rotate(0f, 0f, 90f);
-            fuckmyassplease.transform.position += new Vector3(0f, 5f, 0);
+            GameObject spawnedDrone = Instantiate(drone, transform.position, transform.rotation);
+            spawnedDrone.transform.GetComponent<Drones>().spawnables = spawnables;
+            spawnedDrone.transform.parent = spawnables;
+            spawnedDrone.transform.Rotate(0f, 0f, 90f);
+            spawnedDrone.transform.position += new Vector3(0f, 5f, 0);
         }
         // These reset values are the base the modifier loop adds to. Without the reset, the
         // bonuses would pile up across runs.
@@ -294,9 +294,9 @@ public class Drill : MonoBehaviour
             healthdel.value = healthdublo;
             if (Input.GetKeyDown((KeyCode)settymetty.keybinds[7]) && stat.returnNumber(41)>0 && currentbeacons >= 1)
             {
-                GameObject spawnnedbra = Instantiate(orbitalG, transform.position, anchor.rotation);
-                spawnnedbra.transform.Rotate(0f, 0f, 90f);
-                spawnnedbra.transform.parent = spawnables;
+                GameObject beacon = Instantiate(orbitalG, transform.position, anchor.rotation);
+                beacon.transform.Rotate(0f, 0f, 90f);
+                beacon.transform.parent = spawnables;
                 currentbeacons--;
             }
             if (stat.returnNumber(84)==0)
@@ -419,11 +419,11 @@ public class Drill : MonoBehaviour
                 if (switche==false)
                 {
                     switche = true;
-                    drillS.color = new Color32((byte)160, (byte)180, (byte)200, (byte)255);
+                    drillS.color = new Color32(160, 180, 200, 255);
                 } else
                 {
                     switche = false;
-                    drillS.color = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+                    drillS.color = new Color32(255, 255, 255, 255);
                 }
             }
         }
@@ -674,10 +674,9 @@ public class Drill : MonoBehaviour
     private void drillexplodes(float damage, Transform hit, float size)
     {
         GameObject explode = Instantiate(splosion, hit.transform.position, hit.transform.rotation);
-        float actsize = size;
         explode.transform.parent = spawnables;
 
-        explode.GetComponent<explosion>().size = actsize;
+        explode.GetComponent<explosion>().size = size;
         // Callers usually pass damage already divided by 10. Together with this division, the
         // explosion deals one hundredth of the drill damage.
         explode.GetComponent<explosion>().damage = damage / 10;
@@ -702,13 +701,13 @@ public class Drill : MonoBehaviour
         }
         if (stat.returnNumber(28)>0)
         {
-            PoisonThing PT;
-            if (hit.transform.TryGetComponent<PoisonThing>(out PT))
+            PoisonThing poison;
+            if (hit.transform.TryGetComponent<PoisonThing>(out poison))
             {
                 // An existing poison stack grows by damage times the stat. A new stack is seeded
                 // from returnDamage instead of the damage passed in, and gets a flat
                 // returnNumber(28) on top.
-                PT.dps = PT.dps + damage * stat.returnNumber(28);
+                poison.dps = poison.dps + damage * stat.returnNumber(28);
             }
             else
             {
@@ -717,10 +716,10 @@ public class Drill : MonoBehaviour
                 if (block.name != "core" && block.name != "enemy")
                 {
                     // Green rises by 20 and stops at 255.
-                    byte lele = (byte)Mathf.Clamp((hit.transform.gameObject.GetComponent<SpriteRenderer>().color.g * 255) + 20, 0, 255);
-                    byte lele2 = (byte)(hit.transform.gameObject.GetComponent<SpriteRenderer>().color.r * 255);
-                    byte lele3 = (byte)(hit.transform.gameObject.GetComponent<SpriteRenderer>().color.b * 255);
-                    hit.transform.gameObject.GetComponent<SpriteRenderer>().color = new Color32(lele2, lele, lele3, 255);
+                    byte green = (byte)Mathf.Clamp((hit.transform.gameObject.GetComponent<SpriteRenderer>().color.g * 255) + 20, 0, 255);
+                    byte red = (byte)(hit.transform.gameObject.GetComponent<SpriteRenderer>().color.r * 255);
+                    byte blue = (byte)(hit.transform.gameObject.GetComponent<SpriteRenderer>().color.b * 255);
+                    hit.transform.gameObject.GetComponent<SpriteRenderer>().color = new Color32(red, green, blue, 255);
                 }
             }
         }
@@ -826,9 +825,9 @@ public class Drill : MonoBehaviour
             {
                 if (Random.Range(0f,100f)<=stat.returnNumber(51))
                 {
-                    GameObject noice = Instantiate(microdrill, hit.position, hit.rotation);
-                    noice.transform.parent = spawnables;
-                    SmallGuy smallGuy = noice.GetComponent<SmallGuy>();
+                    GameObject spawnedMicrodrill = Instantiate(microdrill, hit.position, hit.rotation);
+                    spawnedMicrodrill.transform.parent = spawnables;
+                    SmallGuy smallGuy = spawnedMicrodrill.GetComponent<SmallGuy>();
                     smallGuy.stat = stat;
                     smallGuy.drl = this;
                     smallGuy.mile = mile;
@@ -945,12 +944,12 @@ public class Drill : MonoBehaviour
                 // to 70, so frost fuel drain, which scales with frostmeter / 10, keeps rising.
                 frostmeter += Time.deltaTime;
                 FrostG.value = frostmeter;
-                frostdo.color = new Color32(((byte)(54)), ((byte)(191)), ((byte)(255)), ((byte)Mathf.Clamp(frostmeter,0f,70f)));
+                frostdo.color = new Color32(54, 191, 255, (byte)Mathf.Clamp(frostmeter,0f,70f));
                 FrostG.gameObject.SetActive(true); 
                 snow.SetActive(true);
             } else
             {
-                frostdo.color = new Color32(((byte)(54)), ((byte)(191)), ((byte)(255)), ((byte)0));
+                frostdo.color = new Color32(54, 191, 255, 0);
                 frostmeter = 0;
                 FrostG.gameObject.SetActive(false);
                 snow.SetActive(false);
@@ -1013,40 +1012,39 @@ public class Drill : MonoBehaviour
                 {
                     Destroy(transform.GetComponent<LineRenderer>());
                     lightningCircle.transform.Rotate(0f, 0f, Random.Range(0f,360f));
-                    RaycastHit hitlittybittycitymyguy;
-                    if (Physics.Raycast(transform.position, lightningCircle.transform.right, out hitlittybittycitymyguy, stat.returnNumber(33)*5, lay))
+                    RaycastHit strikeHit;
+                    if (Physics.Raycast(transform.position, lightningCircle.transform.right, out strikeHit, stat.returnNumber(33)*5, lay))
                     {
-                        blockdata littybitty = hitlittybittycitymyguy.transform.GetComponent<blockdata>();
-                        littybitty.health -= returnDamage(false)/5;
-                        Shaking shakeme = hitlittybittycitymyguy.transform.gameObject.AddComponent<Shaking>();
-                        shakeme.originalpos = hitlittybittycitymyguy.transform.position;
+                        blockdata struck = strikeHit.transform.GetComponent<blockdata>();
+                        struck.health -= returnDamage(false)/5;
+                        Shaking shakeme = strikeHit.transform.gameObject.AddComponent<Shaking>();
+                        shakeme.originalpos = strikeHit.transform.position;
                         shakeme.destroyDelay = 0.4f;
                         shakeme.maxdelay = 0.02f;
                         shakeme.strength = 0.15f;
                         shakeme.smoothTime = 0.03f;
 
-                        if (littybitty.name != "core" && littybitty.name != "enemy")
+                        if (struck.name != "core" && struck.name != "enemy")
                         {
-                            if (littybitty.health <= littybitty.maxhealth / 2)
+                            if (struck.health <= struck.maxhealth / 2)
                             {
-                                if (littybitty.health <= littybitty.maxhealth / 4)
+                                if (struck.health <= struck.maxhealth / 4)
                                 {
-                                    littybitty.GetComponent<SpriteRenderer>().sprite = man.broken1;
+                                    struck.GetComponent<SpriteRenderer>().sprite = man.broken1;
                                 }
                                 else
                                 {
-                                    littybitty.GetComponent<SpriteRenderer>().sprite = man.broken2;
+                                    struck.GetComponent<SpriteRenderer>().sprite = man.broken2;
                                 }
                             }
                         }
-                        if (littybitty.health <= 0)
+                        if (struck.health <= 0)
                         {
                             if (stat.returnNumber(40)>0)
                             {
-                                GameObject explode = Instantiate(splosion, hitlittybittycitymyguy.transform.position, hitlittybittycitymyguy.transform.rotation);
-                                float actsize = stat.returnNumber(40);
+                                GameObject explode = Instantiate(splosion, strikeHit.transform.position, strikeHit.transform.rotation);
                                 explosion explosion = explode.GetComponent<explosion>();
-                                explosion.size = actsize;
+                                explosion.size = stat.returnNumber(40);
                                 explosion.damage = returnDamage(false) / 10;
                                 explosion.actuallyhit = true;
                                 explosion.shake = true;
@@ -1055,12 +1053,12 @@ public class Drill : MonoBehaviour
                                 explosion.farm = farm;
                                 explosion.transform.parent = spawnables;
                             }
-                            DestroyBlock(littybitty, littybitty.transform);
+                            DestroyBlock(struck, struck.transform);
                         }
                         if (transform.TryGetComponent<LineRenderer>(out LineRenderer lineRenderer))
                         {
                             transform.GetComponent<LineRenderer>().SetPosition(0, transform.position);
-                            transform.GetComponent<LineRenderer>().SetPosition(1, hitlittybittycitymyguy.point);
+                            transform.GetComponent<LineRenderer>().SetPosition(1, strikeHit.point);
                             transform.GetComponent<LineRenderer>().material = littyinthecitymyguy;
                             transform.GetComponent<LineRenderer>().startWidth = 0.1f;
                             transform.GetComponent<LineRenderer>().endWidth = 0f;
@@ -1069,7 +1067,7 @@ public class Drill : MonoBehaviour
                         {
                             transform.gameObject.AddComponent<LineRenderer>();
                             transform.GetComponent<LineRenderer>().SetPosition(0, transform.position);
-                            transform.GetComponent<LineRenderer>().SetPosition(1, hitlittybittycitymyguy.point);
+                            transform.GetComponent<LineRenderer>().SetPosition(1, strikeHit.point);
                             transform.GetComponent<LineRenderer>().startWidth = 0.1f;
                             transform.GetComponent<LineRenderer>().material = littyinthecitymyguy;
                             transform.GetComponent<LineRenderer>().endWidth = 0f;
@@ -1090,13 +1088,13 @@ public class Drill : MonoBehaviour
                         // is below zero.
                         fuelcurrent -= (fuelcurrent / 200);
                     }
-                    RaycastHit hitlittybittycitymyguy;
-                    if (Physics.Raycast(transform.position, transform.right, out hitlittybittycitymyguy, float.PositiveInfinity, lay))
+                    RaycastHit laserHit;
+                    if (Physics.Raycast(transform.position, transform.right, out laserHit, float.PositiveInfinity, lay))
                     {
                         if (transform.GetChild(0).TryGetComponent<LineRenderer>(out LineRenderer lineRenderer))
                         {
                             transform.GetChild(0).GetComponent<LineRenderer>().SetPosition(0, transform.GetChild(0).position);
-                            transform.GetChild(0).GetComponent<LineRenderer>().SetPosition(1, hitlittybittycitymyguy.point);
+                            transform.GetChild(0).GetComponent<LineRenderer>().SetPosition(1, laserHit.point);
                             transform.GetChild(0).GetComponent<LineRenderer>().material = littyinthecitymyguy2;
                             transform.GetChild(0).GetComponent<LineRenderer>().startWidth = 0.1f;
                             transform.GetChild(0).GetComponent<LineRenderer>().endWidth = 0.1f;
@@ -1105,20 +1103,20 @@ public class Drill : MonoBehaviour
                         {
                             transform.GetChild(0).gameObject.AddComponent<LineRenderer>();
                             transform.GetChild(0).GetComponent<LineRenderer>().SetPosition(0, transform.GetChild(0).position);
-                            transform.GetChild(0).GetComponent<LineRenderer>().SetPosition(1, hitlittybittycitymyguy.point);
+                            transform.GetChild(0).GetComponent<LineRenderer>().SetPosition(1, laserHit.point);
                             transform.GetChild(0).GetComponent<LineRenderer>().startWidth = 0.1f;
                             transform.GetChild(0).GetComponent<LineRenderer>().material = littyinthecitymyguy2;
                             transform.GetChild(0).GetComponent<LineRenderer>().endWidth = 0.1f;
                         }
-                        hitlittybittycitymyguy.transform.GetComponent<blockdata>().health -= returnDamage(false) / 100;
+                        laserHit.transform.GetComponent<blockdata>().health -= returnDamage(false) / 100;
                         // Each laser tick shifts the block tint toward red by 10/255 per channel.
                         // Color addition is not clamped by the Color type, so repeated ticks build
                         // up.
-                        hitlittybittycitymyguy.transform.GetComponent<SpriteRenderer>().color += new Color32(((byte)(10)), ((byte)(0)), ((byte)(0)), ((byte)(0)));
-                        hitlittybittycitymyguy.transform.GetComponent<SpriteRenderer>().color -= new Color32(((byte)(0)), ((byte)(10)), ((byte)(10)), ((byte)(0)));
-                        if (hitlittybittycitymyguy.transform.GetComponent<blockdata>().health <=0)
+                        laserHit.transform.GetComponent<SpriteRenderer>().color += new Color32(10, 0, 0, 0);
+                        laserHit.transform.GetComponent<SpriteRenderer>().color -= new Color32(0, 10, 10, 0);
+                        if (laserHit.transform.GetComponent<blockdata>().health <=0)
                         {
-                            DestroyBlock(hitlittybittycitymyguy.transform.GetComponent<blockdata>(), hitlittybittycitymyguy.transform);
+                            DestroyBlock(laserHit.transform.GetComponent<blockdata>(), laserHit.transform);
                         }
                     }
                     else
