@@ -62,8 +62,8 @@ public class Generation : MonoBehaviour
     public bool radiation;
     public bool movewave;
     public PostProcessVolume pp;
-    public UnityEngine.Rendering.PostProcessing.Grain gran;
-    public UnityEngine.Rendering.PostProcessing.ChromaticAberration crom;
+    public Grain gran;
+    public ChromaticAberration crom;
     float increaserad = 0;
 
     public bool healthboostC;
@@ -270,7 +270,7 @@ public class Generation : MonoBehaviour
         // Core health uses the deepest layer's multiplier, e.g. size 50, deepness 10, multiplier 2
         // gives 60 * 2 * 5 = 600 before boost.
         float health = size + deepness;
-        int red = healthmultiplier.Length - 1;
+        int deepest = healthmultiplier.Length - 1;
         if (enemiesB)
         {
             waveT.gameObject.SetActive(true);
@@ -280,11 +280,11 @@ public class Generation : MonoBehaviour
         // At prestige 1 or less the boost is left out, since boost would be 1 or smaller.
         if (prestige > 1)
         {
-            health *= healthmultiplier[red]*5 * boost;
+            health *= healthmultiplier[deepest]*5 * boost;
         }
         else
         {
-            health *= healthmultiplier[red]*5;
+            health *= healthmultiplier[deepest]*5;
         }
         if (ID == "Blackhole")
         {
@@ -317,15 +317,15 @@ public class Generation : MonoBehaviour
         #endregion
         
         #region player gen
-        GameObject gec = Instantiate(plaer, plaer.transform.position,plaer.transform.rotation);
-        GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CamMove>().player = gec.transform.GetChild(0);
-        gec.transform.tag = "Player";
-        gec.transform.parent = spawnables;
-        gec.SetActive(true);
+        GameObject player = Instantiate(plaer, plaer.transform.position,plaer.transform.rotation);
+        GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CamMove>().player = player.transform.GetChild(0);
+        player.transform.tag = "Player";
+        player.transform.parent = spawnables;
+        player.SetActive(true);
         // The player is set up only after the old spawnables are cleared, so it is not destroyed
         // with them.
-        gec.transform.GetComponent<Drill>().plubo();
-        current = gec;
+        player.transform.GetComponent<Drill>().plubo();
+        current = player;
         #endregion
     }
     /// <summary>
@@ -390,15 +390,15 @@ public class Generation : MonoBehaviour
             {
                 for (int i = 0; i < (1 + waveminutes) *8; i++)
                 {
-                    GameObject pu = Instantiate(enemies[UnityEngine.Random.Range(0, enemies.Length)], spawen.position, enemies[0].transform.rotation);
+                    GameObject enemy = Instantiate(enemies[UnityEngine.Random.Range(0, enemies.Length)], spawen.position, enemies[0].transform.rotation);
                     // Turning the spawner's parent moves spawen, so the next enemy appears at a
                     // different angle.
                     spawenmain.Rotate(0, 0, UnityEngine.Random.Range(-360, 360));
-                    pu.transform.parent = spawnables;
+                    enemy.transform.parent = spawnables;
                     // Enemy health grows with elapsed minutes; at 0:00 the factor is 0, so the
                     // first waves scale from the elapsed fraction of a minute.
-                    pu.GetComponent<blockdata>().maxhealth *= (boost + 1)* (waveminutes + waveseconds / 60);
-                    pu.GetComponent<blockdata>().health = pu.GetComponent<blockdata>().maxhealth;
+                    enemy.GetComponent<blockdata>().maxhealth *= (boost + 1)* (waveminutes + waveseconds / 60);
+                    enemy.GetComponent<blockdata>().health = enemy.GetComponent<blockdata>().maxhealth;
                 }
                 wavedelay = 0;
             }
@@ -421,8 +421,8 @@ public class Generation : MonoBehaviour
             // One meteor every 0.5 s.
             if (meteorsF >= 0.5f)
             {
-                GameObject pu = Instantiate(meteorsG[UnityEngine.Random.Range(0, meteorsG.Length)], spawen.position, meteorsG[0].transform.rotation);
-                pu.transform.parent = spawnables;
+                GameObject meteor = Instantiate(meteorsG[UnityEngine.Random.Range(0, meteorsG.Length)], spawen.position, meteorsG[0].transform.rotation);
+                meteor.transform.parent = spawnables;
                 spawenmain.Rotate(0, 0, UnityEngine.Random.Range(-360, 360));
                 meteorsF = 0;
             }
@@ -497,7 +497,7 @@ public class Generation : MonoBehaviour
             distToCen += noise;
             Vector3 pos = centerPos + dir * distToCen;
 
-            MasteryManager bannana = GameObject.FindGameObjectWithTag("mastery").GetComponent<MasteryManager>();
+            MasteryManager mastery = GameObject.FindGameObjectWithTag("mastery").GetComponent<MasteryManager>();
 
             GameObject g = null;
 
@@ -519,7 +519,7 @@ public class Generation : MonoBehaviour
             }
             if (g != null)
             {
-                #region first case of rotation dogshit (lowkey still have it)
+                #region wave layers
                 // With movewave, each surface block gets a holder in layers[i] and every deeper
                 // block in the same slot i is parented to it; this works because the surface ring
                 // is spawned first. A slot whose surface is a cave gets its holder at its first
@@ -551,7 +551,7 @@ public class Generation : MonoBehaviour
                 // 40, multiplier 2 gives 22.
                 blk.health = ((radius - 1 - size) * -healthmultiplier[color]);
                 // Mastery durable is a percentage cut, e.g. 10 takes 22 down to 19.8.
-                blk.health -= blk.health / 100 * bannana.durable[resourcesreal[color]];
+                blk.health -= blk.health / 100 * mastery.durable[resourcesreal[color]];
                 if (healthboostC)
                 {
                     blk.health *= healthboostM;
@@ -560,16 +560,16 @@ public class Generation : MonoBehaviour
                 if (prestige > 1)
                 {
                     blk.health *= boost;
-                    blk.amount = 1+((oremultiplier * -(radius - 1 - size))*(1+bannana.doubledrop[resourcesreal[color]]/100))*boost;
+                    blk.amount = 1+((oremultiplier * -(radius - 1 - size))*(1+mastery.doubledrop[resourcesreal[color]]/100))*boost;
                 }
                 else
                 {
-                    blk.amount = 1+((oremultiplier * -(radius - 1 - size)) * (1 + bannana.doubledrop[resourcesreal[color]] / 100));
+                    blk.amount = 1+((oremultiplier * -(radius - 1 - size)) * (1 + mastery.doubledrop[resourcesreal[color]] / 100));
                 }
                 blk.maxhealth = blk.health;
 
                 #region type of block calculation
-                float gee = 0;
+                float nextLayer = 0;
                 // Only the first two layers mix in ore from the next layer, with a 1 in 3 chance
                 // (random == 1), near the layer boundary.
                 if (color < 2)
@@ -581,8 +581,8 @@ public class Generation : MonoBehaviour
                             blk.type = resourcesreal[color + 1];
                             g.GetComponent<SpriteRenderer>().color = colore[color + 1];
                             blk.health = ((radius - 1 - size) * -healthmultiplier[color + 1]);
-                            blk.health -= (blk.health / 100)*bannana.durable[resourcesreal[color+1]];
-                            gee = 1;
+                            blk.health -= (blk.health / 100)*mastery.durable[resourcesreal[color+1]];
+                            nextLayer = 1;
 
                         }
                         else
@@ -590,7 +590,7 @@ public class Generation : MonoBehaviour
                             blk.type = resourcesreal[color];
                             g.GetComponent<SpriteRenderer>().color = colore[color];
                             blk.health = ((radius - 1 - size) * -healthmultiplier[color]);
-                            blk.health -= (blk.health / 100) * bannana.durable[resourcesreal[color]];
+                            blk.health -= (blk.health / 100) * mastery.durable[resourcesreal[color]];
                         }
                         if (healthboostC)
                         {
@@ -614,7 +614,7 @@ public class Generation : MonoBehaviour
                 #endregion 
                 // With no drop boost dropboostM is 0, so this factor is 1.
                 blk.amount *= dropboostM+1;
-                #region Rotation of blocks normal " not the dogshit rotaion i said before!"
+                #region rotation of blocks
                 if (surface)
                 {
                     
@@ -630,14 +630,14 @@ public class Generation : MonoBehaviour
                 }
                 #endregion
 
-                #region 3d epuzzo
-                // color + gee sets the block's depth in z, so later layers are drawn over earlier
-                // ones.
-                if (color+gee == 1)
+                #region layer depth
+                // color + nextLayer sets the block's depth in z, so later layers are drawn over
+                // earlier ones.
+                if (color+nextLayer == 1)
                 {
                     g.transform.position = new Vector3(g.transform.position.x, g.transform.position.y, -0.1f);
                 }
-                if (color + gee >= 2)
+                if (color + nextLayer >= 2)
                 {
                     g.transform.position = new Vector3(g.transform.position.x, g.transform.position.y, -0.2f);
                 }
@@ -653,9 +653,9 @@ public class Generation : MonoBehaviour
                     blk.maxhealth = blk.health;
                     blk.GetComponent<SpriteRenderer>().color += new Color32(100, 100, 100, 0);
 
-                    GameObject pupin = Instantiate(statspam, blk.transform.position, blk.transform.rotation);
-                    pupin.transform.parent = blk.transform;
-                    pupin.transform.localScale = new Vector3(1, 1, 1);
+                    GameObject shine = Instantiate(statspam, blk.transform.position, blk.transform.rotation);
+                    shine.transform.parent = blk.transform;
+                    shine.transform.localScale = new Vector3(1, 1, 1);
                 }
 
                 #endregion
