@@ -84,18 +84,18 @@ public class Drones : MonoBehaviour
                 bombdelay += Time.deltaTime;
                 if(bombdelay >= stat.returnNumber(46))
                     {
-                        GameObject d = Instantiate(grenade, transform.position, transform.rotation);
-                        d.transform.parent = spawnables;
-                        d.GetComponent<Grenade>().size = stat.returnNumber(47);
-                        d.GetComponent<Grenade>().damage = drl.returnDamage(false);
-                        d.GetComponent<Grenade>().shake = false;
-                        d.GetComponent<Grenade>().drl = drl;
-                        d.GetComponent<Grenade>().mile = mile;
-                        d.GetComponent<Grenade>().farm = farm;
-                        d.GetComponent<Grenade>().settymetty = FindObjectOfType<SettingsManager>();
+                        GameObject spawnedGrenade = Instantiate(grenade, transform.position, transform.rotation);
+                        spawnedGrenade.transform.parent = spawnables;
+                        spawnedGrenade.GetComponent<Grenade>().size = stat.returnNumber(47);
+                        spawnedGrenade.GetComponent<Grenade>().damage = drl.returnDamage(false);
+                        spawnedGrenade.GetComponent<Grenade>().shake = false;
+                        spawnedGrenade.GetComponent<Grenade>().drl = drl;
+                        spawnedGrenade.GetComponent<Grenade>().mile = mile;
+                        spawnedGrenade.GetComponent<Grenade>().farm = farm;
+                        spawnedGrenade.GetComponent<Grenade>().settymetty = FindObjectOfType<SettingsManager>();
                         // Thrown along -up, i.e. inward, since AnchorRotate points up away from
                         // the core.
-                        d.GetComponent<Rigidbody>().AddForce(transform.up * -700);
+                        spawnedGrenade.GetComponent<Rigidbody>().AddForce(transform.up * -700);
                         bombdelay = 0;
                     }
                 }

@@ -20,16 +20,16 @@ public class Grenade : MonoBehaviour
     {
         if (other.tag == "block")
         {
-            GameObject gro = Instantiate(splosion, transform.position, transform.rotation);
-            gro.GetComponent<explosion>().size = size;
-            gro.GetComponent<explosion>().damage = damage;
-            gro.GetComponent<explosion>().shake = shake;
-            gro.GetComponent<explosion>().mile = mile;
-            gro.GetComponent<explosion>().farm = farm;
-            gro.GetComponent<explosion>().drl = drl;
-            gro.GetComponent<explosion>().actuallyhit = yep;
-            gro.GetComponent<explosion>().settymetty = settymetty;
-            gro.GetComponent<explosion>().relly();
+            GameObject blast = Instantiate(splosion, transform.position, transform.rotation);
+            blast.GetComponent<explosion>().size = size;
+            blast.GetComponent<explosion>().damage = damage;
+            blast.GetComponent<explosion>().shake = shake;
+            blast.GetComponent<explosion>().mile = mile;
+            blast.GetComponent<explosion>().farm = farm;
+            blast.GetComponent<explosion>().drl = drl;
+            blast.GetComponent<explosion>().actuallyhit = yep;
+            blast.GetComponent<explosion>().settymetty = settymetty;
+            blast.GetComponent<explosion>().relly();
             Destroy(gameObject);
         }
     }

@@ -21,15 +21,15 @@ public class buddy : MonoBehaviour
     }
 
     private void AnchorRotate() { 
-        Vector3 v3rot = rotat.transform.position;
+        Vector3 offset = rotat.transform.position;
 
         // Gets the angle between teh 2 objects
-        v3rot.z = 0f;
+        offset.z = 0f;
         // Offset from anchor to generator in the XY plane only, so z is ignored.
-        v3rot.x = v3rot.x - anchor.position.x;
-        v3rot.y = v3rot.y - anchor.position.y;
+        offset.x = offset.x - anchor.position.x;
+        offset.y = offset.y - anchor.position.y;
 
-        float angle = Mathf.Atan2(v3rot.y, v3rot.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(offset.y, offset.x) * Mathf.Rad2Deg;
         anchor.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
     }
 

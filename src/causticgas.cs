@@ -9,7 +9,7 @@ public class causticgas : MonoBehaviour
     public float size;
     public float speed;
     public float lifetime;
-    private bool scale;
+    private bool shrinking;
     private float currentsize;
     public float smoothTime = 0.1f;
     private float damagedel;
@@ -42,12 +42,12 @@ public class causticgas : MonoBehaviour
         transform.position = Vector3.Lerp(transform.position, new Vector3(0f, 0f, 0f), Time.deltaTime * 0.2f);
 
         //the scaling thing
-        if(!scale)
+        if(!shrinking)
         {
             // Grows to size in lifetime seconds, then shrinks back over the same time, so the
             // cloud lasts twice lifetime.
             currentsize += (Time.deltaTime / lifetime) * size;
-            if (currentsize >= size) scale = true;
+            if (currentsize >= size) shrinking = true;
         }
         else
         {
@@ -68,22 +68,22 @@ public class causticgas : MonoBehaviour
             Collider[] hitColliders = Physics.OverlapSphere(transform.position, currentsize / 2f);
             for (int i = 0; i < hitColliders.Length; i++)
             {
-                if (hitColliders[i].transform.TryGetComponent(out blockdata imhit))
+                if (hitColliders[i].transform.TryGetComponent(out blockdata hitBlock))
                 {
                     drl.returnDamage(true);
                     if (drl.stat.returnNumber(28) > 0)
                     {
-                        if (hitColliders[i].transform.TryGetComponent(out PoisonThing imp))
+                        if (hitColliders[i].transform.TryGetComponent(out PoisonThing poisonBlock))
                         {
                             // Already poisoned blocks only add damage times stat 28; the base stat
                             // 28 bonus below applies on first contact only.
-                            imp.dps += drl.returnDamage(false) * drl.stat.returnNumber(28);
+                            poisonBlock.dps += drl.returnDamage(false) * drl.stat.returnNumber(28);
                         }
                         else
                         {
                             hitColliders[i].transform.gameObject.AddComponent<PoisonThing>();
                             hitColliders[i].transform.gameObject.GetComponent<PoisonThing>().dps += (drl.stat.returnNumber(28) + drl.returnDamage(false) * drl.stat.returnNumber(28));
-                            if (imhit.name != "core" && imhit.name != "enemy")
+                            if (hitBlock.name != "core" && hitBlock.name != "enemy")
                             {
                                 // Tints a newly poisoned block greener by 20 out of 255, capped at
                                 // 255, leaving red and blue as they were.
@@ -94,26 +94,26 @@ public class causticgas : MonoBehaviour
                             }
                         }
                     }
-                    if (imhit.name != "core" && imhit.name != "enemy")
+                    if (hitBlock.name != "core" && hitBlock.name != "enemy")
                     {
                         // Blocks at or below a quarter of max health show broken1; others show
                         // broken2.
-                        if (imhit.health <= (imhit.maxhealth / 4))
+                        if (hitBlock.health <= (hitBlock.maxhealth / 4))
                         {
-                            imhit.GetComponent<SpriteRenderer>().sprite = drl.man.broken1;
+                            hitBlock.GetComponent<SpriteRenderer>().sprite = drl.man.broken1;
                         }
                         else
                         {
-                            imhit.GetComponent<SpriteRenderer>().sprite = drl.man.broken2;
+                            hitBlock.GetComponent<SpriteRenderer>().sprite = drl.man.broken2;
                         }
                     }
-                    if (imhit.name == "enemy")
+                    if (hitBlock.name == "enemy")
                     {
                         drl.res.AddValue(22, Mathf.Pow(drl.Gen.prestige, 2.6f), true, true);
                     }
                     // Health is only read here; the cloud awards the break but never subtracts
                     // health before this check.
-                    if (imhit.health <= 0)
+                    if (hitBlock.health <= 0)
                     {
                         // Integer Range(0, 15) excludes 15, so the burst plays with a 1-in-15
                         // chance.
@@ -125,28 +125,28 @@ public class causticgas : MonoBehaviour
                             Destroy(particle, 2);
                         }
 
-                        if (imhit.name == "core")
+                        if (hitBlock.name == "core")
                         {
                             // Core goes through the drill's own destroy path instead of the reward
                             // code below.
-                            drl.DestroyBlock(imhit, hitColliders[i].transform);
+                            drl.DestroyBlock(hitBlock, hitColliders[i].transform);
                         }
                         else
                         {
                             if (drl.stat.returnNumber(54) >= 1) mile.blocksbroken += 1;
-                            drl.res.AddValue(imhit.type, (imhit.amount * drl.stat.returnNumber(6)) + (drl.electricitycurrent + 1f * drl.stat.returnNumber(24) * 10), true, true);
+                            drl.res.AddValue(hitBlock.type, (hitBlock.amount * drl.stat.returnNumber(6)) + (drl.electricitycurrent + 1f * drl.stat.returnNumber(24) * 10), true, true);
                             // Stat 29 works as a percent chance; Range(0f, 101f) lets a value of
                             // 100 always succeed.
                             if (drl.stat.returnNumber(29) > 0 && Random.Range(0f, 101f) <= drl.stat.returnNumber(29))
                             {
-                                imhit.health -= drl.returnDamage(true);
+                                hitBlock.health -= drl.returnDamage(true);
                                 drl.res.AddValue(17, drl.stat.returnNumber(30) * Mathf.Pow(drl.man.actualprestige, 3), true, true);
                             }
                             if (drl.stat.returnNumber(38) > 0)
                             {
-                                farm.CheckChance(imhit.type, imhit.transform);
+                                farm.CheckChance(hitBlock.type, hitBlock.transform);
                             }
-                            Destroy(imhit.gameObject);
+                            Destroy(hitBlock.gameObject);
                         }
                     }
                 }

@@ -9,22 +9,22 @@ public class coresizee : MonoBehaviour
     public blockdata blocke;
     public Drill drl;
     public SpriteRenderer spr;
-    public Sprite set; private bool dke; private float djel; public float toab; public AudioSource pressy;
+    public Sprite set; private bool collapsing; private float collapseTime; public float toab; public AudioSource pressy;
     private void Start() {
         
     }
     void FixedUpdate()
     {
-        // While dke is set, toab grows 0.1% per tick, so the growth speeds up. After djel reaches
-        // 5 seconds the credits child is shown and the main object is hidden.
-        if (dke) { djel += Time.deltaTime; toab *= 1.001f; transform.localScale += new Vector3(toab/3f, toab/3f, toab/3f); GetComponent<SpriteRenderer>().color = new Color32(0, 0, 0, 255); if (djel >= 5) { Debug.Log("AAA"); GameObject.FindGameObjectWithTag("creddies").transform.GetChild(0).gameObject.SetActive(true); GameObject.FindGameObjectWithTag("maine").SetActive(false); } }
+        // While collapsing is set, toab grows 0.1% per tick, so the growth speeds up. After
+        // collapseTime reaches 5 seconds the credits child is shown and the main object is hidden.
+        if (collapsing) { collapseTime += Time.deltaTime; toab *= 1.001f; transform.localScale += new Vector3(toab/3f, toab/3f, toab/3f); GetComponent<SpriteRenderer>().color = new Color32(0, 0, 0, 255); if (collapseTime >= 5) { Debug.Log("AAA"); GameObject.FindGameObjectWithTag("creddies").transform.GetChild(0).gameObject.SetActive(true); GameObject.FindGameObjectWithTag("maine").SetActive(false); } }
         spr.sprite = set;
         if (drl == null) { drl = FindObjectOfType<Drill>(); } else
         {
             // InverseLerp clamps to 0..1. For example, health 250 of maxhealth 1000 gives scale
             // 0.25, and negative health gives 0.
-            float lol = Mathf.InverseLerp(0, blocke.maxhealth, blocke.health);
-            if (!FindObjectOfType<Generation>().blackhole) { transform.localScale = new Vector3(lol, lol, 1); }
+            float healthFraction = Mathf.InverseLerp(0, blocke.maxhealth, blocke.health);
+            if (!FindObjectOfType<Generation>().blackhole) { transform.localScale = new Vector3(healthFraction, healthFraction, 1); }
             // The run only ends once health falls below -1, not at zero, so a core can sit at zero
             // health for a while.
             if (blocke.health < -1) { 
@@ -59,11 +59,11 @@ public class coresizee : MonoBehaviour
                     } else { Destroy(gameObject); }
                 } else
                 {
-                    // On the black-hole path pressy plays only on the first tick, because dke is
-                    // set right after.
-                    GetComponent<SphereCollider>().enabled = false; foreach (GameObject VARIABLE in GameObject.FindGameObjectsWithTag("turnoff")) { VARIABLE.SetActive(false); }
-                    if (!dke) { pressy.Play(); }
-                    dke = true;
+                    // On the black-hole path pressy plays only on the first tick, because collapsing
+                    // is set right after.
+                    GetComponent<SphereCollider>().enabled = false; foreach (GameObject obj in GameObject.FindGameObjectsWithTag("turnoff")) { obj.SetActive(false); }
+                    if (!collapsing) { pressy.Play(); }
+                    collapsing = true;
                 }
             }
         }

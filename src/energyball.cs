@@ -24,7 +24,6 @@ public class energyball : MonoBehaviour
                 {
                     // Damage per tick is returnDamage/100 × damagedevide. For example, 500/100 × 2
                     // = 10.
-                    float satus = (drl.returnDamage(false)/100) * damagedevide;
 
                     if (drl.stat.returnNumber(28) > 0) {
                     // A block that is already poisoned gains returnDamage/5 × stat 28 dps and 50
@@ -52,7 +51,7 @@ public class energyball : MonoBehaviour
                     // Enemies pay prestige^2.6 of resource 22 on every 0.1 s tick they are in
                     // range, not only when killed.
                     if (hitBlock.name == "enemy") { drl.res.AddValue(22, Mathf.Pow(drl.Gen.prestige, 2.6f)); }
-                    hitBlock.health -= satus;
+                    hitBlock.health -= (drl.returnDamage(false)/100) * damagedevide;
                     if (hitBlock.health <= 0)
                     {
                         // Cores are handed to Drill.DestroyBlock, and every other block pays out

@@ -58,7 +58,7 @@ public class explosion : MonoBehaviour
     private void ActualExplode() {
         if (settymetty == null) { settymetty = drl.settymetty; }
         // The sphere damage radius is size/2, while beams reach size × 5.
-        int sz = Physics.OverlapSphereNonAlloc(transform.position, (size/2), hitColliders);
+        int hitCount = Physics.OverlapSphereNonAlloc(transform.position, (size/2), hitColliders);
         // Fires stat 68 beams. Each one turns sillybilly by a random 0-359 degrees and raycasts
         // only against lay.
         for (int a = 0; a < drl.stat.returnNumber(68); a++)
@@ -82,7 +82,7 @@ public class explosion : MonoBehaviour
                              
                              Destroy(laser.gameObject, 0.5f);
 
-                             float satus = damage * 5; hitBlock.health -= satus;
+                             hitBlock.health -= damage * 5;
                          }
                          else
                          {
@@ -94,10 +94,7 @@ public class explosion : MonoBehaviour
                              laser.startWidth = 0.1f;
                              laser.endWidth = 0;
                              Destroy(laser.gameObject, 0.5f);
-                         
-                             float satus = damage;
-                         
-                             hitBlock.health -= satus * 5;
+                             hitBlock.health -= damage * 5;
                              if (drl.stat.returnNumber(28) > 0) {
                                  if (hit.transform.TryGetComponent(out PoisonThing poisonBlock))
                                  { poisonBlock.dps += damage/5 * drl.stat.returnNumber(28); }
@@ -110,7 +107,7 @@ public class explosion : MonoBehaviour
                          {
                              // Particles spawn with a 1-in-15 chance (an int in 0..14 equal to 1),
                              // and only when the particals setting is 1.
-                             if (Random.Range(0, 15) == 1 && settymetty.particals == 1) { GameObject fx = Instantiate(particals, hit.transform.position, hit.transform.rotation); var main3 = fx.transform.GetComponent<ParticleSystem>().main; main3.startColor = new ParticleSystem.MinMaxGradient(hit.transform.GetComponent<SpriteRenderer>().color); Destroy(fx, 2); }
+                             if (Random.Range(0, 15) == 1 && settymetty.particals == 1) { GameObject fx = Instantiate(particals, hit.transform.position, hit.transform.rotation); var main = fx.transform.GetComponent<ParticleSystem>().main; main.startColor = new ParticleSystem.MinMaxGradient(hit.transform.GetComponent<SpriteRenderer>().color); Destroy(fx, 2); }
                              if (drl.stat.returnNumber(54) >= 1) { mile.blocksbroken += 1; }
                              drl.res.AddValue(hitBlock.type, (hitBlock.amount * drl.stat.returnNumber(6)) + (drl.electricitycurrent + (1 * drl.stat.returnNumber(24)) * 10));
  
@@ -144,17 +141,13 @@ public class explosion : MonoBehaviour
 
         
         
-        for (int i = 0; i < sz; i++)
+        for (int i = 0; i < hitCount; i++)
         {
             if (hitColliders[i].transform.TryGetComponent(out blockdata hitBlock))
             {
                 if(!actuallyhit) { 
-                float satus = damage;
-                    
-                hitBlock.health -= satus; } else { 
-                float satus = damage;
-                    
-                hitBlock.health -= satus; 
+                hitBlock.health -= damage; } else { 
+                hitBlock.health -= damage; 
                 if (drl.stat.returnNumber(28) > 0) {
                     
                 if (hitColliders[i].transform.TryGetComponent(out PoisonThing poisonBlock))
@@ -184,7 +177,7 @@ public class explosion : MonoBehaviour
                     // Enemies pay prestige^2.6 here and then also fall through to the normal block
                     // payout below.
                     if (hitBlock.name == "enemy") { drl.res.AddValue(22, Mathf.Pow(drl.Gen.prestige, 2.6f)); }
-                    if (Random.Range(0, 15) == 1 && settymetty.particals == 1) { GameObject fx = Instantiate(particals, hitColliders[i].transform.position, hitColliders[i].transform.rotation); var main3 = fx.transform.GetComponent<ParticleSystem>().main; main3.startColor = new ParticleSystem.MinMaxGradient(hitColliders[i].transform.GetComponent<SpriteRenderer>().color); Destroy(fx, 2); }
+                    if (Random.Range(0, 15) == 1 && settymetty.particals == 1) { GameObject fx = Instantiate(particals, hitColliders[i].transform.position, hitColliders[i].transform.rotation); var main = fx.transform.GetComponent<ParticleSystem>().main; main.startColor = new ParticleSystem.MinMaxGradient(hitColliders[i].transform.GetComponent<SpriteRenderer>().color); Destroy(fx, 2); }
                     
                 // Cores take damage but are never destroyed here, and coresizee reacts to their
                 // health.

@@ -14,14 +14,14 @@ public class meteorite : MonoBehaviour
     {
         rotato = Random.Range(-2f, 2f);
         gotoa = FindObjectOfType<Generation>().transform;
-        foreach (Transform VARIABLE in transform)
+        foreach (Transform child in transform)
         {
-            if (VARIABLE.tag == "block")
+            if (child.tag == "block")
             {
-                VARIABLE.GetComponent<blockdata>().type = 28;
-                VARIABLE.GetComponent<blockdata>().name = "meteorite";
-                VARIABLE.GetComponent<blockdata>().maxhealth = FindObjectOfType<Generation>().core.maxhealth/200;
-                VARIABLE.GetComponent<blockdata>().health = VARIABLE.GetComponent<blockdata>().maxhealth;
+                child.GetComponent<blockdata>().type = 28;
+                child.GetComponent<blockdata>().name = "meteorite";
+                child.GetComponent<blockdata>().maxhealth = FindObjectOfType<Generation>().core.maxhealth/200;
+                child.GetComponent<blockdata>().health = child.GetComponent<blockdata>().maxhealth;
             }
         }
     }
@@ -39,14 +39,14 @@ public class meteorite : MonoBehaviour
         // Other children and the meteorite itself are destroyed.
         if (other.CompareTag("block"))
         {
-            foreach (Transform VARIABLE in transform.Cast<Transform>().ToArray())
+            foreach (Transform child in transform.Cast<Transform>().ToArray())
             {
-                if (VARIABLE.tag == "block") {
-                    VARIABLE.parent = transform.parent;
+                if (child.tag == "block") {
+                    child.parent = transform.parent;
                 }
                 else
                 {
-                    Destroy(VARIABLE.gameObject);
+                    Destroy(child.gameObject);
                 }
             }
             Destroy(gameObject);

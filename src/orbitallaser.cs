@@ -60,55 +60,55 @@ public class orbitallaser : MonoBehaviour
             // with the visible beam.
             if (Physics.SphereCast(childre.position, lasersize, -childre.up, out hit, Mathf.Infinity, layer))
             {
-                blockdata blok = hit.transform.GetComponent<blockdata>();
-                dril.HitBlock(blok, hit.transform, dril.returnDamage(false));
-                blok.health -= dril.returnDamage(false);
-                if (blok.name != "core" && blok.name != "enemy")
+                blockdata block = hit.transform.GetComponent<blockdata>();
+                dril.HitBlock(block, hit.transform, dril.returnDamage(false));
+                block.health -= dril.returnDamage(false);
+                if (block.name != "core" && block.name != "enemy")
                 {
                     // At or below a quarter of max health the other crack sprite is used; for
                     // example, 25 of 100 qualifies.
-                    if (blok.health <= blok.maxhealth / 4)
+                    if (block.health <= block.maxhealth / 4)
                     {
-                        blok.GetComponent<SpriteRenderer>().sprite = dril.man.broken1;
+                        block.GetComponent<SpriteRenderer>().sprite = dril.man.broken1;
                     }
                     else
                     {
-                        blok.GetComponent<SpriteRenderer>().sprite = dril.man.broken2;
+                        block.GetComponent<SpriteRenderer>().sprite = dril.man.broken2;
                     }
                 }
-                if (blok.name == "enemy")
+                if (block.name == "enemy")
                 {
                     // Enemy hits pay resource 22, scaled by prestige to the power 2.6; prestige 2
                     // gives about 6.06.
                     dril.res.AddValue(22, 1 * Mathf.Pow(dril.Gen.prestige, 2.6f), true, true) ;
                 }
-                if (blok.health <= 0)
+                if (block.health <= 0)
                 {
-                    dril.DestroyBlock(blok, hit.transform);
+                    dril.DestroyBlock(block, hit.transform);
                 }
             }
-            RaycastHit hite;
-            if (Physics.Raycast(childre.position, -childre.up, out hite, Mathf.Infinity, layer))
+            RaycastHit groundHit;
+            if (Physics.Raycast(childre.position, -childre.up, out groundHit, Mathf.Infinity, layer))
             {
                 thri.SetPosition(0, childre.position);
-                thri.SetPosition(1, hite.point);
-                laserl.position = hite.point;
-                laserl2.position = hite.point;
-                laserl3.position = hite.point;
+                thri.SetPosition(1, groundHit.point);
+                laserl.position = groundHit.point;
+                laserl2.position = groundHit.point;
+                laserl3.position = groundHit.point;
                 // doza limits the explosion and camera shake to one per laser.
                 if (!doza)
                 {
-                    GameObject mun = Instantiate(splosion, hite.transform.position, hite.transform.rotation);
+                    GameObject blast = Instantiate(splosion, groundHit.transform.position, groundHit.transform.rotation);
                     float size = stat.returnNumber(42) * 3;
-                    mun.GetComponent<explosion>().size = size;
+                    blast.GetComponent<explosion>().size = size;
                     // The explosion deals a fifth of the drill's damage.
-                    mun.GetComponent<explosion>().damage = dril.returnDamage(false) / 5;
-                    mun.GetComponent<explosion>().actuallyhit = true;
-                    mun.GetComponent<explosion>().shake = true;
-                    mun.GetComponent<explosion>().mile = mile;
-                    mun.GetComponent<explosion>().drl = dril;
-                    mun.GetComponent<explosion>().farm = farm;
-                    mun.GetComponent<explosion>().settymetty = settymetty;
+                    blast.GetComponent<explosion>().damage = dril.returnDamage(false) / 5;
+                    blast.GetComponent<explosion>().actuallyhit = true;
+                    blast.GetComponent<explosion>().shake = true;
+                    blast.GetComponent<explosion>().mile = mile;
+                    blast.GetComponent<explosion>().drl = dril;
+                    blast.GetComponent<explosion>().farm = farm;
+                    blast.GetComponent<explosion>().settymetty = settymetty;
                     Shaking shaking = GameObject.FindGameObjectWithTag("MainCamera").transform.gameObject.AddComponent<Shaking>();
                     shaking.originalpos = GameObject.FindGameObjectWithTag("MainCamera").transform.position;
                     shaking.destroyDelay = 0.4f;

@@ -29,23 +29,23 @@ public class petfly : MonoBehaviour
     {
         // The goal for the next level is starting times (level - 1) to the power increase. For
         // example, starting 10, level 3 and increase 2 give 40. At level 1 the goal is 0.
-        float levell1 = pett.starting1 * Mathf.Pow(pett.level - 1, pett.increase1);
-        float levell2 = pett.starting2 * Mathf.Pow(pett.level - 1, pett.increase2);
+        float goal1 = pett.starting1 * Mathf.Pow(pett.level - 1, pett.increase1);
+        float goal2 = pett.starting2 * Mathf.Pow(pett.level - 1, pett.increase2);
         // Nothing updates until drillpos is assigned.
         if (drillpos != null)
         {
             nameT.text = pett.name + " [" + pett.level.ToString() + "]";          
-            if (pett.resource1 <= levell1)
+            if (pett.resource1 <= goal1)
             {
                 // The bar width is the fraction of the goal reached, shown full once the resource
                 // passes the goal.
-                float rescale1 = Mathf.InverseLerp(0, levell1, pett.resource1);
+                float rescale1 = Mathf.InverseLerp(0, goal1, pett.resource1);
                 level1.transform.localScale = new Vector3(rescale1, 1, 1);
             }
             else { level1.transform.localScale = new Vector3(1, 1, 1); }
-            if (pett.resource2 <= levell2)
+            if (pett.resource2 <= goal2)
             {
-                float rescale2 = Mathf.InverseLerp(0, levell2, pett.resource2);
+                float rescale2 = Mathf.InverseLerp(0, goal2, pett.resource2);
                 level2.transform.localScale = new Vector3(rescale2, 1, 1);
             }
             else { level2.transform.localScale = new Vector3(1, 1, 1); }

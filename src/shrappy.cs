@@ -5,7 +5,7 @@ public class shrappy : MonoBehaviour
     public Transform point;
     public Transform hit;
     public LineRenderer rines;
-    float deh = 0.1f;
+    float width = 0.1f;
     /// <summary>
     /// Call after point and hit are set; Update does nothing until this fetches the LineRenderer.
     /// </summary>
@@ -22,8 +22,8 @@ public class shrappy : MonoBehaviour
         {
             // The start width shrinks by 0.2 per second from 0.1, while the end stays 0, so the
             // line tapers.
-            deh -= Time.deltaTime * 0.1f * 2;
-            rines.startWidth = deh;
+            width -= Time.deltaTime * 0.1f * 2;
+            rines.startWidth = width;
             rines.endWidth = 0;
         }
     }

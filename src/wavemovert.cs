@@ -3,7 +3,7 @@ using UnityEngine;
 public class wavemovert : MonoBehaviour
 {
     float delay;
-    float ty = 0.2f;
+    float step = 0.2f;
     bool turn;
     void Awake()
     {
@@ -14,20 +14,20 @@ public class wavemovert : MonoBehaviour
 
     void FixedUpdate()
     {
-        transform.position += transform.right * ty;
+        transform.position += transform.right * step;
         delay += Time.deltaTime;
         // Direction flips every 0.4 seconds, moving 0.2 along right each physics step.
         if (delay >= 0.4f)
         {
             if(turn == false)
             {
-                ty = -0.2f;
+                step = -0.2f;
                 turn = true;
                 delay = 0;
             }
             else
             {
-                ty = 0.2f;
+                step = 0.2f;
                 turn = false;
                 delay = 0;
             }
