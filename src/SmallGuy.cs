@@ -35,7 +35,7 @@ public class SmallGuy : MonoBehaviour
         transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle + 90));
     }
     bool once;
-    float delaye;
+    float digdelay;
     void FixedUpdate()
     {
         rb.AddForce(transform.up*-20);
@@ -48,7 +48,7 @@ public class SmallGuy : MonoBehaviour
             x = Random.Range(-1,1)*40;
             movedelay = 0;
         }
-        delaye += Time.deltaTime;
+        digdelay += Time.deltaTime;
         if(drl != null)
         {
             if(once == false)
@@ -59,9 +59,9 @@ public class SmallGuy : MonoBehaviour
                 once = true;
             }
             AnchorRotate();            
-            if (delaye >= 0.6)
+            if (digdelay >= 0.6)
             {
-                // delaye resets only on a hit. Once 0.6 s has passed, the cast repeats every step
+                // digdelay resets only on a hit. Once 0.6 s has passed, the cast repeats every step
                 // until something is hit.
                 if (Physics.SphereCast(transform.position, 0.4f, -transform.up, out RaycastHit hit, 0.7f, lay))
                 {
@@ -78,7 +78,7 @@ public class SmallGuy : MonoBehaviour
                     {
                         drl.DestroyBlock(data, hit.transform);
                     }
-                    delaye = 0;
+                    digdelay = 0;
                     // up points away from core, so this bounces the helper off the block it just
                     // dug.
                     rb.AddForce(transform.up*800);
@@ -87,10 +87,9 @@ public class SmallGuy : MonoBehaviour
                 {
                     if(stat.returnNumber(52) == 1)
                     {
-                        GameObject derp = Instantiate(splosion, transform.position, transform.rotation);
-                        float size = stat.returnNumber(53);
-                        explosion explo = derp.GetComponent<explosion>();
-                        explo.size = size;
+                        GameObject blast = Instantiate(splosion, transform.position, transform.rotation);
+                        explosion explo = blast.GetComponent<explosion>();
+                        explo.size = stat.returnNumber(53);
                         explo.damage = (drl.returnDamage(false)) / 10;
                         explo.actuallyhit = false;
                         explo.shake = false;

@@ -99,8 +99,7 @@ public class orbitallaser : MonoBehaviour
                 if (!doza)
                 {
                     GameObject blast = Instantiate(splosion, groundHit.transform.position, groundHit.transform.rotation);
-                    float size = stat.returnNumber(42) * 3;
-                    blast.GetComponent<explosion>().size = size;
+                    blast.GetComponent<explosion>().size = stat.returnNumber(42) * 3;
                     // The explosion deals a fifth of the drill's damage.
                     blast.GetComponent<explosion>().damage = dril.returnDamage(false) / 5;
                     blast.GetComponent<explosion>().actuallyhit = true;
