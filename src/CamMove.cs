@@ -6,7 +6,7 @@ public class CamMove : MonoBehaviour
     public Transform focuspoint;
     public float smoothTime = 0.3f;
 
-    float ze;
+    float zoom;
     public float delay;
 
     private Vector3 velocity = Vector3.zero;
@@ -14,7 +14,7 @@ public class CamMove : MonoBehaviour
     private void Awake()
     {
         // Starting zoom depth; scrolling adjusts it between -25 and -10.
-        ze = -10;
+        zoom = -10;
      
     }
 
@@ -27,11 +27,11 @@ public class CamMove : MonoBehaviour
     private void FixedUpdate()
     {
         AnchorRotate();
-        transform.position = Vector3.SmoothDamp(transform.position, new Vector3(player.position.x, player.position.y, ze), ref velocity, smoothTime);
+        transform.position = Vector3.SmoothDamp(transform.position, new Vector3(player.position.x, player.position.y, zoom), ref velocity, smoothTime);
 
         // Clamped after use, so one frame may apply an out-of-range depth before it is pulled
         // back.
-        ze = Mathf.Clamp(ze, -25, -10);
+        zoom = Mathf.Clamp(zoom, -25, -10);
     }
 
     private void Update()
@@ -39,12 +39,12 @@ public class CamMove : MonoBehaviour
         if (Input.GetAxis("Mouse ScrollWheel") > 0f) // forward
         {
             // Scrolling forward moves toward -10, which zooms in.
-            ze += 1;
+            zoom += 1;
         }
 
         if (Input.GetAxis("Mouse ScrollWheel") < 0f) // backwards
         {
-            ze -= 1;
+            zoom -= 1;
         }
     }
 }

@@ -21,7 +21,7 @@ public class CollectionUI : MonoBehaviour
     {
         if (set == true)
         {
-            int masteryLEVEL = mas.currentlevel[type];
+            int masteryLevel = mas.currentlevel[type];
 
             nameT.text = name;
             amountT.text = "x" + res.numberconverter(added);
@@ -29,7 +29,7 @@ public class CollectionUI : MonoBehaviour
             TOT.value = res.resourcetotal[type];
             // Bar target is the next mastery level times this resource's factor, so levels needs
             // an entry past the current level.
-            TOT.maxValue = mas.levels[masteryLEVEL+1] * res.masteryTimes[type];
+            TOT.maxValue = mas.levels[masteryLevel+1] * res.masteryTimes[type];
         }
     }
 }

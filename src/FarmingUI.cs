@@ -14,21 +14,21 @@ public class FarmingUI : MonoBehaviour
     public void ITTY()
     {
         farm = FindObjectOfType<FarmingSystem>(); 
-        foreach (Transform children in spawn)
+        foreach (Transform child in spawn)
         {
             // Destroy is deferred to frame end, so old rows still exist while new ones are added.
-            Destroy(children.gameObject);
+            Destroy(child.gameObject);
         }
         for (int i = 0; i < farm.resources.Length; i++)
         {
             if(farm.seeds[i] > 0 || farm.seedupgrades[i] >0)
             {
-                GameObject d = Instantiate(farmingUIPrefab, farmingUIPrefab.transform.position, farmingUIPrefab.transform.rotation);
-                d.transform.SetParent(spawn);
+                GameObject row = Instantiate(farmingUIPrefab, farmingUIPrefab.transform.position, farmingUIPrefab.transform.rotation);
+                row.transform.SetParent(spawn);
                 // Resets scale after parenting, since SetParent keeps world scale by default and
                 // the canvas would otherwise distort the row.
-                d.transform.localScale = new Vector3(1f, 1f, 1f);
-                d.GetComponent<FarmingUISingle>().type = i;
+                row.transform.localScale = new Vector3(1f, 1f, 1f);
+                row.GetComponent<FarmingUISingle>().type = i;
 
             }
         }

@@ -14,7 +14,7 @@ public class MasteryUI : MonoBehaviour
     public TextMeshProUGUI sellT;
     public void Litty()
     {
-        ResourceManager resou = GameObject.FindGameObjectWithTag("resourceman").GetComponent<ResourceManager>();
+        ResourceManager res = GameObject.FindGameObjectWithTag("resourceman").GetComponent<ResourceManager>();
 
         // Clears the old entries first, so calling this again does not duplicate them.
         foreach (Transform t in parentor)
@@ -22,21 +22,21 @@ public class MasteryUI : MonoBehaviour
             Destroy(t.gameObject);
             
         }
-        for (int i = 0; i < resou.resources.Length; i++)
+        for (int i = 0; i < res.resources.Length; i++)
         {
-            if (resou.resourcetotal[i] >0)
+            if (res.resourcetotal[i] >0)
             {
                 
-                GameObject j = Instantiate(ore, ore.transform.position, ore.transform.rotation);
-                j.transform.SetParent(parentor);
-                j.transform.GetChild(0).GetComponent<OreMaster>().res = resou;
-                j.transform.GetChild(0).GetComponent<OreMaster>().master = this;
-                j.transform.GetChild(0).GetComponent<OreMaster>().name = resou.resources[i];
-                j.transform.GetChild(0).GetComponent<OreMaster>().price = resou.price[i];
-                j.transform.GetChild(0).GetComponent<OreMaster>().type = i;
+                GameObject row = Instantiate(ore, ore.transform.position, ore.transform.rotation);
+                row.transform.SetParent(parentor);
+                row.transform.GetChild(0).GetComponent<OreMaster>().res = res;
+                row.transform.GetChild(0).GetComponent<OreMaster>().master = this;
+                row.transform.GetChild(0).GetComponent<OreMaster>().name = res.resources[i];
+                row.transform.GetChild(0).GetComponent<OreMaster>().price = res.price[i];
+                row.transform.GetChild(0).GetComponent<OreMaster>().type = i;
                 // Reset after SetParent, since reparenting under a UI layout can change the scale.
-                j.transform.localScale = new Vector3(1, 1, 1);
-                j.transform.GetChild(0).GetComponent<OreMaster>().sprite.sprite = resou.returnSprite(i);
+                row.transform.localScale = new Vector3(1, 1, 1);
+                row.transform.GetChild(0).GetComponent<OreMaster>().sprite.sprite = res.returnSprite(i);
             }
         }
 

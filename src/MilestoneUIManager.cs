@@ -27,13 +27,12 @@ public class MilestoneUIManager : MonoBehaviour
         for (int i = 0; i < 41; i++)
         {
 
-            GameObject ye;
-            ye = Instantiate(Milestoneui, spawn.position, spawn.rotation);
-            ye.GetComponent<MilestoneUI>().ver = i;
-            ye.GetComponent<MilestoneUI>().typee = 0;
-            ye.transform.parent = spawn;
-            ye.transform.localScale = new Vector3(1f, 1f, 1f);
-            ye.GetComponent<MilestoneUI>().loaditall();
+            GameObject row = Instantiate(Milestoneui, spawn.position, spawn.rotation);
+            row.GetComponent<MilestoneUI>().ver = i;
+            row.GetComponent<MilestoneUI>().typee = 0;
+            row.transform.parent = spawn;
+            row.transform.localScale = new Vector3(1f, 1f, 1f);
+            row.GetComponent<MilestoneUI>().loaditall();
         }
     }
     /// <summary>
@@ -50,12 +49,11 @@ public class MilestoneUIManager : MonoBehaviour
         {
             if (mile.unlocked[i] != 0)
             {
-                GameObject ye;
-                ye = Instantiate(skinbutton, spawn2.position, spawn2.rotation);
-                ye.transform.parent = spawn2;
-                ye.transform.localScale = new Vector3(1f, 1f, 1f);
-                ye.GetComponent<skinmanager>().ver = i;
-                ye.GetComponent<skinmanager>().DOIT();
+                GameObject row = Instantiate(skinbutton, spawn2.position, spawn2.rotation);
+                row.transform.parent = spawn2;
+                row.transform.localScale = new Vector3(1f, 1f, 1f);
+                row.GetComponent<skinmanager>().ver = i;
+                row.GetComponent<skinmanager>().DOIT();
             }
         }
 
@@ -78,13 +76,12 @@ public class MilestoneUIManager : MonoBehaviour
                 for (int i = 0; i < 80; i++)
                 {
 
-                    GameObject ye;
-                    ye = Instantiate(Milestoneui, spawn.position, spawn.rotation);
-                    ye.GetComponent<MilestoneUI>().ver = i;
-                    ye.GetComponent<MilestoneUI>().typee = 1;
-                    ye.transform.parent = spawn3;
-                    ye.transform.localScale = new Vector3(1f, 1f, 1f);
-                    ye.GetComponent<MilestoneUI>().loaditall();
+                    GameObject row = Instantiate(Milestoneui, spawn.position, spawn.rotation);
+                    row.GetComponent<MilestoneUI>().ver = i;
+                    row.GetComponent<MilestoneUI>().typee = 1;
+                    row.transform.parent = spawn3;
+                    row.transform.localScale = new Vector3(1f, 1f, 1f);
+                    row.GetComponent<MilestoneUI>().loaditall();
                 }
                 once = true;
             }

@@ -48,14 +48,14 @@ public class Movement : MonoBehaviour
     }
     void AnchorRotate()
     {
-        var mousePosition = rotat.transform.position;
-        mousePosition.z = 0;
+        var targetPos = rotat.transform.position;
+        targetPos.z = 0;
 
-        var objectPos = anchor.position;
-        mousePosition.x = mousePosition.x - objectPos.x;
-        mousePosition.y = mousePosition.y - objectPos.y;
+        var anchorPos = anchor.position;
+        targetPos.x = targetPos.x - anchorPos.x;
+        targetPos.y = targetPos.y - anchorPos.y;
 
-        float angle = Mathf.Atan2(mousePosition.y, mousePosition.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(targetPos.y, targetPos.x) * Mathf.Rad2Deg;
         anchor.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
     }
 

@@ -18,7 +18,7 @@ public class MyUIHoverListener : MonoBehaviour
     {
         // This requires an EventSystem in the scene, because EventSystem.current is used without a
         // check.
-        isUIOverride = UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject();
+        isUIOverride = EventSystem.current.IsPointerOverGameObject();
         
     }
 }

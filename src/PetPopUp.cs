@@ -46,12 +46,12 @@ public class PetPopUp : MonoBehaviour
         buffT = new TextMeshProUGUI[petver.boostamount.Length];
         for (int i = 0; i < petver.boostamount.Length; i++)
         {
-            Transform N = Instantiate(buffG, spawn.position, spawn.rotation).transform;
+            Transform row = Instantiate(buffG, spawn.position, spawn.rotation).transform;
             // Setting parent keeps the world scale, so the scale is reset to 1 afterwards to match
             // the prefab size inside the layout.
-            N.parent = spawn;
-                    N.localScale = new Vector3(1, 1, 1);
-            buffT[i] = N.GetComponent<TextMeshProUGUI>();
+            row.parent = spawn;
+                    row.localScale = new Vector3(1, 1, 1);
+            buffT[i] = row.GetComponent<TextMeshProUGUI>();
         }
     }
     void Update()

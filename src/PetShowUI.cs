@@ -39,10 +39,10 @@ public class PetShowUI : MonoBehaviour
         buffT = new TextMeshProUGUI[petver.boostamount.Length];
         for (int i = 0; i < petver.boostamount.Length; i++)
         {
-            Transform N = Instantiate(buffG, spawn.position, spawn.rotation).transform;
-            N.parent = spawn;
-            N.transform.localScale = new Vector3(1, 1, 1);
-            buffT[i] = N.GetComponent<TextMeshProUGUI>();
+            Transform row = Instantiate(buffG, spawn.position, spawn.rotation).transform;
+            row.parent = spawn;
+            row.localScale = new Vector3(1, 1, 1);
+            buffT[i] = row.GetComponent<TextMeshProUGUI>();
         }
     }
     void Update()

@@ -92,9 +92,9 @@ public class PlanetGeneratorManager : MonoBehaviour
     /// Starts the loading animation and shows a random tip. The actual load waits in FixedUpdate.
     /// tips must not be empty.
     /// </summary>
-    public void ChangeScene(string srene)
+    public void ChangeScene(string scene)
     {
-        changsrene = srene;
+        changsrene = scene;
         anim.Play("bloade", 0);
         tipsT.text = tips[UnityEngine.Random.Range(0, tips.Length)];
         chang = true;

@@ -101,9 +101,9 @@ public class PlanetInfo : MonoBehaviour
             layercolors[0].color = colore[0];
             layercolors[1].color = colore[1];
             layercolors[2].color = colore[2];
-            numberT[0].text = changes[0] + "" ?? "";
-            numberT[1].text = changes[1] + "" ?? "";
-            numberT[2].text = changes[2] + "" ?? "";
+            numberT[0].text = changes[0] + "";
+            numberT[1].text = changes[1] + "";
+            numberT[2].text = changes[2] + "";
             resourceT[0].text = resources[0];
             resourceT[1].text = resources[1];
             resourceT[2].text = resources[2];
@@ -132,8 +132,8 @@ public class PlanetInfo : MonoBehaviour
             else
             {
                 buyortravT.text = "travel";
-                // FindGameObjectWithTag on line 589 already needs a "planetgen" object, so this
-                // check does not prevent an earlier failure.
+                // The FindGameObjectWithTag above already needs a "planetgen" object, so this check
+                // does not prevent an earlier failure.
                 if (GameObject.FindGameObjectsWithTag("planetgen").Length >= 1)
                 {
 
@@ -204,9 +204,9 @@ public class PlanetInfo : MonoBehaviour
         layercolors[0].color = colore[0];
         layercolors[1].color = colore[1];
         layercolors[2].color = colore[2];
-        numberT[0].text = changes[0] + "" ?? "";
-        numberT[1].text = changes[1] + "" ?? "";
-        numberT[2].text = changes[2] + "" ?? "";
+        numberT[0].text = changes[0] + "";
+        numberT[1].text = changes[1] + "";
+        numberT[2].text = changes[2] + "";
         resourceT[0].text = resources[0];
         resourceT[1].text = resources[1];
         resourceT[2].text = resources[2];

@@ -20,7 +20,7 @@ public class SettingsManager : MonoBehaviour
     public Toggle particalsT;
     public Toggle vsyncT;
     bool go;
-    bool baby;
+    bool paused;
     public GameObject menu;
     public GameObject settingse;
     public GameObject deleteasva;
@@ -181,9 +181,9 @@ public class SettingsManager : MonoBehaviour
         // deferred to the end of the frame, so the child list does not change during the loop.
         if(mainG != null && !mainG.activeSelf)
         {
-            foreach(Transform wtf in dier)
+            foreach(Transform child in dier)
             {
-                Destroy(wtf.gameObject);
+                Destroy(child.gameObject);
             }
         }
         if (PlayerPrefs.GetFloat("INTROISDONE") == 1)
@@ -199,11 +199,11 @@ public class SettingsManager : MonoBehaviour
             delay += 0.1f;
             if(delay >= 0.1f)
             {
-                // keybinds[9] is the pause key, so keybinds needs at least ten entries. baby
+                // keybinds[9] is the pause key, so keybinds needs at least ten entries. paused
                 // records whether the game is currently paused.
                 if (Input.GetKeyDown((KeyCode)keybinds[9]))
                 {
-                    if (baby)
+                    if (paused)
                     {
                         Unpause();             
                         delay = 0;
@@ -237,7 +237,7 @@ public class SettingsManager : MonoBehaviour
         Time.timeScale = 0f;
         menu.SetActive(true);          
         delay = 0f;
-        baby = true;         
+        paused = true;         
     }
     /// <summary>
     /// Also closes the settings panel, so it does not stay open over the running game.
@@ -247,7 +247,7 @@ public class SettingsManager : MonoBehaviour
         menu.SetActive(false);
         settingse.SetActive(false);
         Time.timeScale = 1f;
-        baby = false;
+        paused = false;
 
     }
     public Vector2[] resoptions;
@@ -348,13 +348,13 @@ public class SettingsManager : MonoBehaviour
     /// The index must be within resoptions; a missing key loads as 0. Both dropdowns are set so
     /// either screen shows the loaded choice.
     /// </summary>
-    public void LoadResolution(int dobadae)
+    public void LoadResolution(int index)
     {
-        Screen.SetResolution((int)resoptions[dobadae].x, (int)resoptions[dobadae].y, returnFull(PlayerPrefs.GetString("settingswindowstyle")));
-        PlayerPrefs.SetFloat("settingsresolution", dobadae);
-        RES.value = dobadae;
-        RESE.value = dobadae;
-        currentres = dobadae;
+        Screen.SetResolution((int)resoptions[index].x, (int)resoptions[index].y, returnFull(PlayerPrefs.GetString("settingswindowstyle")));
+        PlayerPrefs.SetFloat("settingsresolution", index);
+        RES.value = index;
+        RESE.value = index;
+        currentres = index;
     }
 
     /// <summary>
@@ -368,7 +368,7 @@ public class SettingsManager : MonoBehaviour
         settingse.SetActive(false);
         Time.timeScale = 1f;
         delay = 0.1f;
-        baby = false;
+        paused = false;
 
     }
     /// <summary>
@@ -399,13 +399,13 @@ public class SettingsManager : MonoBehaviour
     /// Any string other than "fullscreen" or "windowed", including an empty one, gives
     /// MaximizedWindow.
     /// </summary>
-    private FullScreenMode returnFull(string baba)
+    private FullScreenMode returnFull(string style)
     {
-        if(baba == "fullscreen")
+        if(style == "fullscreen")
         {
             return FullScreenMode.FullScreenWindow;
         }
-        if (baba == "windowed")
+        if (style == "windowed")
         {
             return FullScreenMode.Windowed;
         }
@@ -417,7 +417,7 @@ public class SettingsManager : MonoBehaviour
     /// </summary>
     public void DeleteSave()
     {
-        Destroy((GameObject)GameObject.FindGameObjectWithTag("resourceman"));
+        Destroy(GameObject.FindGameObjectWithTag("resourceman"));
         Destroy(GameObject.FindGameObjectWithTag("stats"));
         Destroy(GameObject.FindGameObjectWithTag("craft"));
         Destroy(GameObject.FindGameObjectWithTag("mastery"));

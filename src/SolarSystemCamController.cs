@@ -4,7 +4,6 @@ public class SolarSystemCamController : MonoBehaviour
 {
     private float dist;
     private Vector3 MouseStart;
-    private Vector3 derp;
     public float zoomspeed;
     public bool upgradescreen;
     public GameObject upgradesss;
@@ -21,19 +20,19 @@ public class SolarSystemCamController : MonoBehaviour
     {
         if(!upgradescreen)
         {
-            MoveMen();
+            MoveCamera();
         }
         else
         {
             // On the upgrade screen, the camera only moves while that panel is active.
             if(upgradesss.active == true)
             {
-                MoveMen();
+                MoveCamera();
             }
         }
 
     }
-    void MoveMen()
+    void MoveCamera()
     {
         if (!upgradescreen)
         {

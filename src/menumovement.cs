@@ -27,12 +27,12 @@ public class menumovement : MonoBehaviour
 
     void AnchorRotate()
     {
-        Vector3 mousepos = rotat.transform.position;
-        mousepos.z = 0;
+        Vector3 targetPos = rotat.transform.position;
+        targetPos.z = 0;
         Vector3 pos = anchor.position;
-        mousepos.x -= pos.x;
-        mousepos.y -= pos.y;
-        float angle = Mathf.Atan2(mousepos.y, mousepos.x) * Mathf.Rad2Deg;
+        targetPos.x -= pos.x;
+        targetPos.y -= pos.y;
+        float angle = Mathf.Atan2(targetPos.y, targetPos.x) * Mathf.Rad2Deg;
         // The angle is in degrees from the anchor to rotat. For example, rotat directly above the
         // anchor gives 90.
         anchor.rotation = Quaternion.Euler(new Vector3(0, 0, angle));

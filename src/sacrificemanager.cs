@@ -19,7 +19,7 @@ public class sacrificemanager : MonoBehaviour
     /// <summary>
     /// Stores 1 as the unlocked flag; bought must be a valid index into unlocked.
     /// </summary>
-    void buythesexything(int bought)
+    void Buy(int bought)
     {
         unlocked[bought] = 1;
     }

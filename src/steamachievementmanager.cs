@@ -102,9 +102,9 @@ public class steamachievementmanager : MonoBehaviour
     {
         if (SteamManager.Initialized)
         {
-            bool boom;
-            SteamUserStats.GetAchievement(name, out boom);
-            if (boom == false)
+            bool achieved;
+            SteamUserStats.GetAchievement(name, out achieved);
+            if (achieved == false)
             {
                 SteamUserStats.SetAchievement(name);
                 SteamUserStats.StoreStats();

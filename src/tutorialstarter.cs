@@ -17,9 +17,9 @@ public class tutorialstarter : MonoBehaviour
     public Stats stat;
     public GameObject itdo;
     public Animator anim;
-    bool dothedo;
+    bool goalMet;
     public float dothedee;
-    bool dine;
+    bool finished;
     public steamachievementmanager steamy;
     void Awake()
     {
@@ -27,7 +27,7 @@ public class tutorialstarter : MonoBehaviour
         if (PlayerPrefs.GetFloat("tutorialdone") == 1)
         {
             level = 4;
-            dine = true;
+            finished = true;
             itdo.SetActive(false);
         }
     }
@@ -35,7 +35,7 @@ public class tutorialstarter : MonoBehaviour
     {
         if (level == 0)
         {
-            dothedo = true;
+            goalMet = true;
             anim.Play("tutorialclose");
         }
     }
@@ -68,7 +68,7 @@ public class tutorialstarter : MonoBehaviour
             // Step 0 completes on reaching SampleScene.
             if(SceneManager.GetActiveScene() == SceneManager.GetSceneByName("SampleScene"))
             {
-                dothedo = true;
+                goalMet = true;
                 anim.Play("tutorialclose");
             }
         }
@@ -78,7 +78,7 @@ public class tutorialstarter : MonoBehaviour
             tutorialmainT.text = tutorialmainS[level];
             if (res.resourceamount[0] >= 30)
             {                
-                dothedo = true;
+                goalMet = true;
                 anim.Play("tutorialclose");
             }
         }
@@ -89,7 +89,7 @@ public class tutorialstarter : MonoBehaviour
             tutorialmainT.text = tutorialmainS[level];
             if (res.coins >= 30)
             {
-                dothedo = true;
+                goalMet = true;
                 anim.Play("tutorialclose");
             }
         }
@@ -99,29 +99,29 @@ public class tutorialstarter : MonoBehaviour
             tutorialmainT.text = tutorialmainS[level];
             if (stat.stat[0] >= 2)
             {
-                dothedo = true;
+                goalMet = true;
                 anim.Play("tutorialclose");
             }
 
         }
-        if(level == 4 && !dine)
+        if(level == 4 && !finished)
         {
             anim.Play("tutorialclose");
-            dothedo = true;
+            goalMet = true;
         }
     }
     private void FixedUpdate()
     {
-        if (dothedo)
+        if (goalMet)
         {
-            // A met goal sets dothedo. The level then advances one second later, after the close
+            // A met goal sets goalMet. The level then advances one second later, after the close
             // animation, and the next step's animation plays.
             dothedee += Time.deltaTime;
             if (dothedee >= 1)
             {
                 Debug.Log("tw");
                 level++;
-                dothedo = false;
+                goalMet = false;
                 dothedee = 0;
                 anim.Play("tutorialUIT");
                 // Saving completion here makes later launches skip the tutorial in Awake.
@@ -129,7 +129,7 @@ public class tutorialstarter : MonoBehaviour
                 {
                     PlayerPrefs.SetFloat("tutorialdone", 1);
                     itdo.SetActive(false);
-                    dine = true;
+                    finished = true;
                 }
             }
         }
