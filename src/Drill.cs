@@ -91,7 +91,7 @@ public class Drill : MonoBehaviour
     public TextMeshProUGUI depthdamageT;
     public TextMeshProUGUI depthfuelT;
     public GameObject depthG;
-    Transform coree;
+    Transform core;
     public float maxdistance;
     public float elecdam;
     public float elecfuel;
@@ -141,7 +141,7 @@ public class Drill : MonoBehaviour
             mile = FindObjectOfType<MilestoneManager>();
             pets = FindObjectOfType<PetManager>();
             farm = FindObjectOfType<FarmingSystem>();
-            coree = GameObject.FindGameObjectWithTag("generator").transform;
+            core = GameObject.FindGameObjectWithTag("generator").transform;
             Gen = GameObject.FindGameObjectWithTag("generator").GetComponent<Generation>();
         }
         drillsprite.sprite = mile.skins[mile.skinselected];
@@ -375,14 +375,14 @@ public class Drill : MonoBehaviour
             if (stat.returnNumber(61)>0)
             {
                 depthG.SetActive(true);
-                if (Vector3.Distance(coree.position, transform.position)>1)
+                if (Vector3.Distance(core.position, transform.position)>1)
                 {
                     // Depth is stored as 100 / distance to the core, so a higher value means
                     // deeper. Only the largest value is kept, so the bonus never drops when the
                     // drill moves back out. Example: distance 50 gives 2 and distance 20 gives 5.
                     // The > 1 guard keeps the division away from zero and from huge spikes at the
                     // core itself.
-                    float currentdistance = 100 / Vector3.Distance(coree.position, transform.position);
+                    float currentdistance = 100 / Vector3.Distance(core.position, transform.position);
                     if (currentdistance > maxdistance)
                     {
                         maxdistance = currentdistance;
