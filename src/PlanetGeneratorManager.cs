@@ -96,7 +96,7 @@ public class PlanetGeneratorManager : MonoBehaviour
     {
         changsrene = scene;
         anim.Play("bloade", 0);
-        tipsT.text = tips[UnityEngine.Random.Range(0, tips.Length)];
+        tipsT.text = tips[Random.Range(0, tips.Length)];
         chang = true;
     }
     void FixedUpdate()
