@@ -22,9 +22,6 @@ public class energyball : MonoBehaviour
             {
                 if (hitColliders[l].transform.TryGetComponent(out blockdata hitBlock))
                 {
-                    // Damage per tick is returnDamage/100 × damagedevide. For example, 500/100 × 2
-                    // = 10.
-
                     if (drl.stat.returnNumber(28) > 0) {
                     // A block that is already poisoned gains returnDamage/5 × stat 28 dps and 50
                     // green. A new poison starts at stat 28 + returnDamage × stat 28 and adds 20
@@ -51,6 +48,8 @@ public class energyball : MonoBehaviour
                     // Enemies pay prestige^2.6 of resource 22 on every 0.1 s tick they are in
                     // range, not only when killed.
                     if (hitBlock.name == "enemy") { drl.res.AddValue(22, Mathf.Pow(drl.Gen.prestige, 2.6f)); }
+                    // Damage per tick is returnDamage/100 × damagedevide. For example, 500/100 × 2
+                    // = 10.
                     hitBlock.health -= (drl.returnDamage(false)/100) * damagedevide;
                     if (hitBlock.health <= 0)
                     {
